@@ -1,8 +1,10 @@
+using Beetle.SDK;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Net.Security;
+using System.Security.Authentication;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -535,6 +537,7 @@ namespace ZalnoRo
                 Program.wssv.SslConfiguration.CheckCertificateRevocation = false;
                 // 不要求客户端证书
                 Program.wssv.SslConfiguration.ClientCertificateRequired = false;
+                Program.wssv.SslConfiguration.EnabledSslProtocols = SslProtocols.Tls12;
                 // 服务器端证书、密匙
                 var serverCertificate = new X509Certificate2("./server.p12", "<server-certificate-password>");
                 // 添加带证书的 wss 

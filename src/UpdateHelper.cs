@@ -1,5 +1,7 @@
+using Beetle.SDK;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -15,8 +17,7 @@ namespace ZalnoRo
         {
             try
             {
-                string serviceUrl =
-                   "http://admin.vendor.example/client/version/newVersion.do?type=1";
+                string serviceUrl = ConfigurationManager.AppSettings["UpdateServiceUrl"];
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceUrl);
                 request.ContentType = "text/html;chartset=UTF-8";
                 request.Method = "GET";

@@ -1,3 +1,4 @@
+using Beetle.SDK;
 using NAudio.Wave;
 using System;
 using System.Collections.Generic;
@@ -5,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ZalnoRo.UserControls;
 
 namespace ZalnoRo
 {
