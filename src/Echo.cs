@@ -411,10 +411,8 @@ namespace ZalnoRo
                                 break;
                             // 增加发送DTMF
                             case CallMessageType.DTMF:
-                                // DTMF runs on a background task, so retMsg is sent before the
-                                // task sets its code or msg. Errors from the task do not reach the
-                                // reply sent here.
-                                Task.Factory.StartNew(() =>
+                                // DTMF runs in line, so its code and msg are set before the
+                                // reply is sent.
                                 {
                                     if (!string.IsNullOrWhiteSpace(Program.deviceName))
                                     {
@@ -443,7 +441,7 @@ namespace ZalnoRo
                                             }
                                         }
                                     }
-                                });
+                                }
                                 break;
                             case CallMessageType.CBNext:
                                 bool canNextCb = false;

@@ -160,19 +160,19 @@ namespace ZalnoRo
                     // The box stores volume and gain scaled by deviceTypeNum, so the raw value is
                     // divided back to slider units; for an EV785 a stored volume of 30000 shows as
                     // 30 on a 0–60 slider. If the model is EV760, unknown, or product info could
-                    // not be read, deviceTypeNum stays 0 and this division throws
-                    // DivideByZeroException.
-                    InTrackBar.Value = setting.volume / deviceTypeNum;
-                    OutTrackBar.Value = setting.gain / deviceTypeNum;
+                    // not be read, deviceTypeNum stays 0: there is no scale, so the sliders are
+                    // left alone.
+                    if (deviceTypeNum > 0)
+                    {
+                        InTrackBar.Value = setting.volume / deviceTypeNum;
+                        OutTrackBar.Value = setting.gain / deviceTypeNum;
+                    }
                 }
                 else
                 {
-                    // Init runs from the constructor on the UI thread, before the window handle
-                    // exists.
-                    this.Invoke(new MethodInvoker(() =>
-                    {
-                        MessageBox.Show("读取声音大小设置失败!");
-                    }));
+                    // Init runs from the constructor on the UI thread, so the message is shown
+                    // directly.
+                    MessageBox.Show("读取声音大小设置失败!");
                 }
             }
         }
@@ -400,10 +400,9 @@ namespace ZalnoRo
         /// </summary>
         private void cmbPlayDeviceComboBox_DropDownClosed(object sender, EventArgs e)
         {
-            // This stores the selected index as text, while Init compares playDeviceName with the
-            // ProductName+ProductGuid form, so a choice made here is not reselected the next time
-            // the dialog opens.
-            Program.playDeviceName = cmbPlayDeviceComboBox.SelectedIndex.ToString();
+            // The item's text is the ProductName+ProductGuid form that Init compares
+            // playDeviceName with, so the choice is selected again the next time the dialog opens.
+            Program.playDeviceName = cmbPlayDeviceComboBox.SelectedItem.ToString();
         }
 
         private void cmbRecordDeviceComboBox_SelectionChangeCommitted(object sender, EventArgs e)
@@ -473,7 +472,8 @@ namespace ZalnoRo
             // Slider positions are scaled back up by deviceTypeNum before being written, the
             // inverse of the read in Init; an EV720 at slider 7 sends 7. Both values are always
             // sent together, so moving one slider also rewrites the other from its current
-            // position.
+            // position. Without a scale (deviceTypeNum 0) nothing is written.
+            if (deviceTypeNum == 0) return;
             volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
         }
@@ -483,6 +483,7 @@ namespace ZalnoRo
             VolumeSettings volume = new VolumeSettings();
             // Same write as the In slider: the SDK call takes volume and gain as one settings
             // struct, so both are sent on every release.
+            if (deviceTypeNum == 0) return;
             volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
         }

@@ -165,7 +165,7 @@ namespace Beetle.SDK
                 var model = lines[0].Split(' ')[0];
                 var name = model + "_" + Path.GetFileName(file).Substring(BoxPrefix.Length);
                 if (!boxes.TryGetValue(name, out var box))
-                    boxes[name] = box = new Box { Name = name, File = file, Volume = new VolumeSettings { volume = 30000, gain = 30000 } };
+                    boxes[name] = box = new Box { Name = name, File = file };
                 box.Plugged = true;
             }
             foreach (var box in boxes.Values.Where(b => b.Plugged && !files.Contains(b.File)))

@@ -17,6 +17,7 @@ namespace NAudio.Lame
         [DllImport(Lib)] static extern int lame_set_brate(IntPtr gfp, int kbps);
         [DllImport(Lib)] static extern int lame_init_params(IntPtr gfp);
         [DllImport(Lib)] static extern int lame_encode_buffer_interleaved_ieee_float(IntPtr gfp, float[] pcm, int samplesPerChannel, byte[] mp3, int mp3Size);
+        [DllImport(Lib)] static extern int lame_encode_buffer_ieee_float(IntPtr gfp, float[] left, float[] right, int samples, byte[] mp3, int mp3Size);
         [DllImport(Lib)] static extern int lame_encode_flush(IntPtr gfp, byte[] mp3, int mp3Size);
         [DllImport(Lib)] static extern int lame_close(IntPtr gfp);
 
@@ -49,7 +50,10 @@ namespace NAudio.Lame
             var pcm = new float[frames * channels];
             Buffer.BlockCopy(buffer, offset, pcm, 0, frames * channels * 4);
             var mp3 = new byte[frames * 5 / 4 + 7200];
-            int n = lame_encode_buffer_interleaved_ieee_float(lame, pcm, frames, mp3, mp3.Length);
+            // the interleaved call always reads two channels, so mono goes through the one-channel call
+            int n = channels == 1
+                ? lame_encode_buffer_ieee_float(lame, pcm, pcm, frames, mp3, mp3.Length)
+                : lame_encode_buffer_interleaved_ieee_float(lame, pcm, frames, mp3, mp3.Length);
             if (n < 0) throw new IOException("LAME encoding failed: " + n);
             output.Write(mp3, 0, n);
             written += count;
