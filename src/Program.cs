@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using WebSocketSharp.Server;
+
+[assembly: InternalsVisibleTo("ZalnoRo.Tests")]
 
 namespace ZalnoRo
 {
