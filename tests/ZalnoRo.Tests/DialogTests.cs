@@ -1,0 +1,107 @@
+// The menu's dialogs: 声音调试 (WaveForm) against the sound stand-in and the box, AT调试 (ATForm).
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Beetle.SDK;
+using Xunit;
+
+namespace ZalnoRo.Tests
+{
+    public class DialogTests
+    {
+        static TForm Open<TForm>(App app, string menuItem) where TForm : Form
+        {
+            app.On(() => ((Button)app.Control("menuButton")).PerformClick());
+            app.Click(app.Form, menuItem);
+            return app.Dialog<TForm>();
+        }
+
+        static void Close(App app, Form dialog)
+        {
+            app.Click(dialog, "closeButton");
+            Isolated.Until(() => !app.On(() => dialog.Visible), "the dialog to close");
+        }
+
+        // What the mouse does to a control: the protected On… method that raises the event.
+        static void Raise(Control control, string method, EventArgs args) =>
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+
+        static App Start(string box)
+        {
+            Bus.Clear();
+            Bus.Plug(Bus.Box, box);
+            Bus.Plug("headset");
+            return new App();
+        }
+
+        [Fact]
+        public void TheSoundDialogListsTheDevicesAndKeepsTheVolumeAndThePlayDevice() => Isolated.Run(TheSoundDialogListsTheDevicesAndKeepsTheVolumeAndThePlayDeviceBody);
+
+        static void TheSoundDialogListsTheDevicesAndKeepsTheVolumeAndThePlayDeviceBody()
+        {
+            using (var app = Start(Bus.SampleBox))
+            {
+                var dialog = Open<WaveForm>(app, "menuListWaveButton");
+                app.On(() =>
+                {
+                    var records = (ComboBox)App.Control(dialog, "cmbRecordDeviceComboBox");
+                    Assert.Equal(2, records.Items.Count);
+                    Assert.StartsWith("USB Phone 0001", (string)records.SelectedItem);
+                    Assert.StartsWith("Headset headset", (string)records.Items[1]);
+                    var volume = (TrackBar)App.Control(dialog, "InTrackBar");
+                    volume.Value = 40;
+                    Raise(volume, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                    var plays = (ComboBox)App.Control(dialog, "cmbPlayDeviceComboBox");
+                    plays.SelectedIndex = 1;
+                    Raise(plays, "OnDropDownClosed", EventArgs.Empty);
+                });
+                IntPtr settings = IntPtr.Zero;
+                Assert.True(SmartPhoneBoxSDK.GetVolumeSettings_Multi(Bus.BoxName, ref settings));
+                Assert.Equal(40000, ((VolumeSettings)Marshal.PtrToStructure(settings, typeof(VolumeSettings))).volume);
+                Close(app, dialog);
+
+                dialog = Open<WaveForm>(app, "menuListWaveButton");
+                Assert.Equal(40, app.On(() => ((TrackBar)App.Control(dialog, "InTrackBar")).Value));
+                Assert.Equal(1, app.On(() => ((ComboBox)App.Control(dialog, "cmbPlayDeviceComboBox")).SelectedIndex));
+            }
+        }
+
+        [Fact]
+        public void TheSoundDialogOpensForABoxWithoutAVolumeScale() => Isolated.Run(TheSoundDialogOpensForABoxWithoutAVolumeScaleBody);
+
+        static void TheSoundDialogOpensForABoxWithoutAVolumeScaleBody()
+        {
+            using (var app = Start("EV760 V3.0.1\nCHN-UNICOM,89860100000000000000,20\n"))
+            {
+                var dialog = Open<WaveForm>(app, "menuListWaveButton");
+                app.On(() => Raise(App.Control(dialog, "OutTrackBar"), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                IntPtr settings = IntPtr.Zero;
+                Assert.True(SmartPhoneBoxSDK.GetVolumeSettings_Multi("EV760_0001", ref settings));
+                Assert.Equal(0, ((VolumeSettings)Marshal.PtrToStructure(settings, typeof(VolumeSettings))).gain);
+            }
+        }
+
+        [Fact]
+        public void TheAtDialogShowsTheBoxsReplies() => Isolated.Run(TheAtDialogShowsTheBoxsRepliesBody);
+
+        static void TheAtDialogShowsTheBoxsRepliesBody()
+        {
+            using (var app = Start(Bus.SampleBox))
+            {
+                var dialog = Open<ATForm>(app, "menuListATButton");
+                Func<string, string> send = command => app.On(() =>
+                {
+                    App.Control(dialog, "commandTextBox").Text = command;
+                    ((Button)App.Control(dialog, "sendButton")).PerformClick();
+                    return App.Control(dialog, "replyTextBox").Text;
+                });
+                Assert.Contains("+CSQ: 24,99", send("AT+CSQ"));
+                Assert.EndsWith("AT+XYZ\r\nERROR\r\n", send("AT+XYZ"));
+                var before = app.On(() => App.Control(dialog, "replyTextBox").Text);
+                Assert.Equal(before, send(" "));
+                Assert.Equal("请输入AT指令", app.On(() => App.Control(dialog, "hintLabel").Text));
+            }
+        }
+    }
+}
