@@ -3,8 +3,8 @@
  * libwinmm.so, which Mono loads for "winmm.dll". Each file in the folder usb/ of the working
  * folder is one USB device with a sound card: one input and one output device each. A phone box
  * (USB#VID_0416&PID_5020#<serial>) is named "USB Phone <serial>", any other file "Headset <name>".
- * Input buffers come back full of silence; output buffers are played at the format's own pace
- * and handed back through the callback that waveOutOpen was given.
+ * Each opened device has a thread of its own: a queued buffer takes its sound's time, then goes
+ * back to the program through the callback it gave; recording buffers come back full of silence.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -26,9 +26,12 @@
 #define CALLBACK_TYPEMASK 0x70000
 #define CALLBACK_WINDOW 0x10000
 #define CALLBACK_FUNCTION 0x30000
+#define CALLBACK_EVENT 0x50000
 #define WOM_DONE 0x3BD
+#define WIM_DATA 0x3C0
 #define MAX_DEVICES 16
 #define MAX_HANDLES 64
+#define MAX_QUEUE 64
 
 typedef struct wavehdr {
     char *data;
@@ -49,16 +52,16 @@ typedef struct {
 typedef void (*wave_callback)(void *handle, uint32_t msg, uintptr_t instance, WAVEHDR *hdr, uintptr_t reserved);
 
 typedef struct {
-    int used, output, paused;
+    int used, alive, output, running;
     uint32_t bytes_per_sec, flags;
     uintptr_t callback, instance;
-    WAVEHDR *queue[64];
+    void *domain;
+    WAVEHDR *queue[MAX_QUEUE];
     int queued;
-    pthread_t player;
-    int playing;
+    pthread_t thread;
 } HANDLE_T;
 
-void post_window_message(uintptr_t window, uint32_t msg, void *wparam, void *lparam);
+static void mono_call(void *domain, const char *assembly, const char *ns, const char *klass_name, const char *name, int nargs, void **args);
 
 static HANDLE_T handles[MAX_HANDLES];
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
@@ -140,34 +143,92 @@ static HANDLE_T *handle(void *h)
     return i >= 1 && i <= MAX_HANDLES && handles[i - 1].used ? &handles[i - 1] : NULL;
 }
 
+/* Hands a buffer back to the program: through the function it gave, the event it gave (a Mono
+ * wait handle), or the window it gave (a Mono Windows Forms window). */
+static void done(HANDLE_T *d, void *h, WAVEHDR *hdr)
+{
+    uint32_t msg = d->output ? WOM_DONE : WIM_DATA;
+    hdr->flags = (hdr->flags & ~WHDR_INQUEUE) | WHDR_DONE;
+    switch (d->flags & CALLBACK_TYPEMASK) {
+    case CALLBACK_FUNCTION:
+        if (d->callback) ((wave_callback)d->callback)(h, msg, d->instance, hdr, 0);
+        break;
+    case CALLBACK_EVENT:
+        mono_call(d->domain, "mscorlib", "System.Threading", "NativeEventCalls", "SetEvent_internal", 1, (void *[]){ &d->callback });
+        break;
+    case CALLBACK_WINDOW:
+        mono_call(d->domain, "System.Windows.Forms", "System.Windows.Forms", "XplatUI", "PostMessage", 4,
+                  (void *[]){ &d->callback, &msg, &h, &hdr });
+        break;
+    }
+}
+
+/* The device's own thread: each queued buffer takes its sound's time, then is handed back;
+ * a recording buffer comes back full of silence. */
+static void *run(void *arg)
+{
+    uintptr_t index = (uintptr_t)arg;
+    HANDLE_T *d = &handles[index];
+    void *h = (void *)(index + 1);
+    pthread_mutex_lock(&lock);
+    while (d->used) {
+        if (d->queued == 0 || !d->running) {
+            pthread_cond_wait(&wake, &lock);
+            continue;
+        }
+        WAVEHDR *hdr = d->queue[0];
+        uint64_t ms = (uint64_t)hdr->length * 1000 / d->bytes_per_sec;
+        struct timespec until, now;
+        clock_gettime(CLOCK_REALTIME, &until);
+        until.tv_sec += ms / 1000;
+        until.tv_nsec += (ms % 1000) * 1000000;
+        if (until.tv_nsec >= 1000000000) { until.tv_sec++; until.tv_nsec -= 1000000000; }
+        do {
+            pthread_cond_timedwait(&wake, &lock, &until);
+            clock_gettime(CLOCK_REALTIME, &now);
+        } while (d->used && d->running && d->queued && d->queue[0] == hdr &&
+                 (now.tv_sec < until.tv_sec || (now.tv_sec == until.tv_sec && now.tv_nsec < until.tv_nsec)));
+        if (!d->used || !d->running || d->queued == 0 || d->queue[0] != hdr) continue;
+        memmove(d->queue, d->queue + 1, --d->queued * sizeof(WAVEHDR *));
+        if (!d->output) {
+            memset(hdr->data, 0, hdr->length);
+            hdr->recorded = hdr->length;
+        }
+        pthread_mutex_unlock(&lock);
+        done(d, h, hdr);
+        pthread_mutex_lock(&lock);
+    }
+    d->alive = 0;
+    pthread_mutex_unlock(&lock);
+    return NULL;
+}
+
 static uint32_t open_device(void **out, uintptr_t id, const WAVEFORMAT *format, uintptr_t callback,
                             uintptr_t instance, uint32_t flags, int output)
 {
     int n = count();
-    if (id != (uintptr_t)-1 && id >= (uintptr_t)n) return MMSYSERR_BADDEVICEID;
-    if (n == 0) return MMSYSERR_BADDEVICEID;
+    if (n == 0 || (id != (uintptr_t)-1 && id >= (uintptr_t)n)) return MMSYSERR_BADDEVICEID;
     pthread_mutex_lock(&lock);
-    for (int i = 0; i < MAX_HANDLES; i++) {
-        if (!handles[i].used) {
+    for (uintptr_t i = 0; i < MAX_HANDLES; i++) {
+        if (!handles[i].used && !handles[i].alive) {
             memset(&handles[i], 0, sizeof handles[i]);
-            handles[i].used = 1;
-            handles[i].output = output;
+            handles[i].used = handles[i].alive = 1;
+            handles[i].output = handles[i].running = output;
             handles[i].bytes_per_sec = format->bytes_per_sec ? format->bytes_per_sec : 16000;
             handles[i].callback = callback;
             handles[i].instance = instance;
             handles[i].flags = flags;
-            *out = (void *)(uintptr_t)(i + 1);
+            /* the Mono application domain that opened the device, whose statics the callback reaches */
+            void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+            handles[i].domain = domain_get ? domain_get() : NULL;
+            pthread_create(&handles[i].thread, NULL, run, (void *)i);
+            *out = (void *)(i + 1);
             pthread_mutex_unlock(&lock);
             return MMSYSERR_NOERROR;
         }
     }
     pthread_mutex_unlock(&lock);
     return MMSYSERR_BADDEVICEID;
-}
-
-uint32_t waveInOpen(void **out, uintptr_t id, const WAVEFORMAT *format, uintptr_t callback, uintptr_t instance, uint32_t flags)
-{
-    return open_device(out, id, format, callback, instance, flags, 0);
 }
 
 static uint32_t prepare(void *h, WAVEHDR *hdr)
@@ -184,127 +245,37 @@ static uint32_t unprepare(void *h, WAVEHDR *hdr)
     return MMSYSERR_NOERROR;
 }
 
-uint32_t waveInPrepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return prepare(h, hdr); }
-uint32_t waveInUnprepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return unprepare(h, hdr); }
-
-/* A recording buffer is handed back at once, filled with silence. */
-uint32_t waveInAddBuffer(void *h, WAVEHDR *hdr, uint32_t size)
+static uint32_t enqueue(void *h, WAVEHDR *hdr)
 {
-    (void)size;
-    if (!handle(h)) return MMSYSERR_INVALHANDLE;
-    memset(hdr->data, 0, hdr->length);
-    hdr->recorded = hdr->length;
-    hdr->flags = (hdr->flags & ~WHDR_INQUEUE) | WHDR_DONE;
-    return MMSYSERR_NOERROR;
-}
-
-uint32_t waveInStart(void *h) { return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
-uint32_t waveInStop(void *h) { return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
-uint32_t waveInReset(void *h) { return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
-uint32_t waveInGetPosition(void *h, void *time, uint32_t size) { (void)time; (void)size; return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
-
-uint32_t waveInClose(void *h)
-{
-    HANDLE_T *d = handle(h);
-    if (!d) return MMSYSERR_INVALHANDLE;
-    d->used = 0;
-    return MMSYSERR_NOERROR;
-}
-
-/* Hands a played buffer back: a function callback is called; a window callback is posted to
- * the window as MM_WOM_DONE through Mono's Windows Forms message queue. */
-static void done(HANDLE_T *d, void *h, WAVEHDR *hdr)
-{
-    hdr->flags = (hdr->flags & ~WHDR_INQUEUE) | WHDR_DONE;
-    if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_FUNCTION && d->callback) {
-        ((wave_callback)d->callback)(h, WOM_DONE, d->instance, hdr, 0);
-    } else if ((d->flags & CALLBACK_TYPEMASK) == CALLBACK_WINDOW && d->callback) {
-        post_window_message(d->callback, WOM_DONE, h, hdr);
-    }
-}
-
-static void *play(void *arg)
-{
-    uintptr_t index = (uintptr_t)arg;
-    HANDLE_T *d = &handles[index];
-    void *h = (void *)(index + 1);
-    pthread_mutex_lock(&lock);
-    while (d->used && d->playing) {
-        if (d->queued == 0 || d->paused) {
-            pthread_cond_wait(&wake, &lock);
-            continue;
-        }
-        WAVEHDR *hdr = d->queue[0];
-        uint64_t ms = (uint64_t)hdr->length * 1000 / d->bytes_per_sec;
-        struct timespec until;
-        clock_gettime(CLOCK_REALTIME, &until);
-        until.tv_sec += ms / 1000;
-        until.tv_nsec += (ms % 1000) * 1000000;
-        if (until.tv_nsec >= 1000000000) { until.tv_sec++; until.tv_nsec -= 1000000000; }
-        pthread_cond_timedwait(&wake, &lock, &until);
-        if (d->queued == 0 || d->queue[0] != hdr || d->paused) continue;
-        struct timespec now;
-        clock_gettime(CLOCK_REALTIME, &now);
-        if (now.tv_sec < until.tv_sec || (now.tv_sec == until.tv_sec && now.tv_nsec < until.tv_nsec)) continue;
-        memmove(d->queue, d->queue + 1, --d->queued * sizeof(WAVEHDR *));
-        pthread_mutex_unlock(&lock);
-        done(d, h, hdr);
-        pthread_mutex_lock(&lock);
-    }
-    pthread_mutex_unlock(&lock);
-    return NULL;
-}
-
-uint32_t waveOutOpen(void **out, uintptr_t id, const WAVEFORMAT *format, uintptr_t callback, uintptr_t instance, uint32_t flags)
-{
-    uint32_t r = open_device(out, id, format, callback, instance, flags, 1);
-    if (r == MMSYSERR_NOERROR) {
-        uintptr_t index = (uintptr_t)*out - 1;
-        handles[index].playing = 1;
-        pthread_create(&handles[index].player, NULL, play, (void *)index);
-        pthread_detach(handles[index].player);
-    }
-    return r;
-}
-
-uint32_t waveOutPrepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return prepare(h, hdr); }
-uint32_t waveOutUnprepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return unprepare(h, hdr); }
-
-uint32_t waveOutWrite(void *h, WAVEHDR *hdr, uint32_t size)
-{
-    (void)size;
     pthread_mutex_lock(&lock);
     HANDLE_T *d = handle(h);
-    if (!d || d->queued == 64) { pthread_mutex_unlock(&lock); return MMSYSERR_INVALHANDLE; }
+    if (!d || d->queued == MAX_QUEUE) { pthread_mutex_unlock(&lock); return MMSYSERR_INVALHANDLE; }
     hdr->flags = (hdr->flags & ~WHDR_DONE) | WHDR_INQUEUE;
+    hdr->recorded = 0;
     d->queue[d->queued++] = hdr;
     pthread_cond_broadcast(&wake);
     pthread_mutex_unlock(&lock);
     return MMSYSERR_NOERROR;
 }
 
-static uint32_t set_paused(void *h, int paused)
+static uint32_t set_running(void *h, int running)
 {
     pthread_mutex_lock(&lock);
     HANDLE_T *d = handle(h);
-    if (d) d->paused = paused;
+    if (d) d->running = running;
     pthread_cond_broadcast(&wake);
     pthread_mutex_unlock(&lock);
     return d ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE;
 }
 
-uint32_t waveOutPause(void *h) { return set_paused(h, 1); }
-uint32_t waveOutRestart(void *h) { return set_paused(h, 0); }
-
 /* Every queued buffer is handed back at once. */
-uint32_t waveOutReset(void *h)
+static uint32_t reset(void *h)
 {
-    WAVEHDR *queue[64];
-    int n;
+    WAVEHDR *queue[MAX_QUEUE];
     pthread_mutex_lock(&lock);
     HANDLE_T *d = handle(h);
     if (!d) { pthread_mutex_unlock(&lock); return MMSYSERR_INVALHANDLE; }
-    n = d->queued;
+    int n = d->queued;
     memcpy(queue, d->queue, n * sizeof(WAVEHDR *));
     d->queued = 0;
     pthread_cond_broadcast(&wake);
@@ -313,40 +284,72 @@ uint32_t waveOutReset(void *h)
     return MMSYSERR_NOERROR;
 }
 
-uint32_t waveOutClose(void *h)
+static uint32_t close_device(void *h)
 {
     pthread_mutex_lock(&lock);
     HANDLE_T *d = handle(h);
-    if (d) { d->used = 0; d->playing = 0; }
+    if (d) d->used = 0;
     pthread_cond_broadcast(&wake);
     pthread_mutex_unlock(&lock);
-    return d ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE;
+    if (!d) return MMSYSERR_INVALHANDLE;
+    /* closed from its own callback, the thread ends by itself */
+    if (pthread_equal(pthread_self(), d->thread)) pthread_detach(d->thread);
+    else pthread_join(d->thread, NULL);
+    return MMSYSERR_NOERROR;
 }
 
+uint32_t waveInOpen(void **out, uintptr_t id, const WAVEFORMAT *format, uintptr_t callback, uintptr_t instance, uint32_t flags)
+{
+    return open_device(out, id, format, callback, instance, flags, 0);
+}
+uint32_t waveInPrepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return prepare(h, hdr); }
+uint32_t waveInUnprepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return unprepare(h, hdr); }
+uint32_t waveInAddBuffer(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return enqueue(h, hdr); }
+uint32_t waveInStart(void *h) { return set_running(h, 1); }
+uint32_t waveInStop(void *h) { return set_running(h, 0); }
+uint32_t waveInReset(void *h) { set_running(h, 0); return reset(h); }
+uint32_t waveInClose(void *h) { return close_device(h); }
+uint32_t waveInGetPosition(void *h, void *time, uint32_t size) { (void)time; (void)size; return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
+
+uint32_t waveOutOpen(void **out, uintptr_t id, const WAVEFORMAT *format, uintptr_t callback, uintptr_t instance, uint32_t flags)
+{
+    return open_device(out, id, format, callback, instance, flags, 1);
+}
+uint32_t waveOutPrepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return prepare(h, hdr); }
+uint32_t waveOutUnprepareHeader(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return unprepare(h, hdr); }
+uint32_t waveOutWrite(void *h, WAVEHDR *hdr, uint32_t size) { (void)size; return enqueue(h, hdr); }
+uint32_t waveOutPause(void *h) { return set_running(h, 0); }
+uint32_t waveOutRestart(void *h) { return set_running(h, 1); }
+uint32_t waveOutReset(void *h) { return reset(h); }
+uint32_t waveOutClose(void *h) { return close_device(h); }
 uint32_t waveOutGetPosition(void *h, void *time, uint32_t size) { (void)time; (void)size; return handle(h) ? MMSYSERR_NOERROR : MMSYSERR_INVALHANDLE; }
 uint32_t waveOutSetVolume(void *h, uint32_t volume) { (void)h; (void)volume; return MMSYSERR_NOERROR; }
 uint32_t waveOutGetVolume(void *h, uint32_t *volume) { (void)h; *volume = 0xFFFFFFFF; return MMSYSERR_NOERROR; }
 
-/* A window callback under Mono: the window's handle belongs to Mono's Windows Forms, whose
- * message queue is reached through the runtime's embedding API (XplatUI.PostMessage). */
-void post_window_message(uintptr_t window, uint32_t msg, void *wparam, void *lparam)
+/* Calls a static method of the running Mono: the program's event and window handles belong to
+ * Mono, and this is how native code reaches them. */
+static void mono_call(void *domain, const char *assembly, const char *ns, const char *klass_name, const char *name, int nargs, void **args)
 {
-    void *(*root_domain)(void) = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+    void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
+    int (*domain_set)(void *, int) = dlsym(RTLD_DEFAULT, "mono_domain_set");
     void *(*attach)(void *) = dlsym(RTLD_DEFAULT, "mono_thread_attach");
     void (*detach)(void *) = dlsym(RTLD_DEFAULT, "mono_thread_detach");
     void *(*image_loaded)(const char *) = dlsym(RTLD_DEFAULT, "mono_image_loaded");
     void *(*class_from_name)(void *, const char *, const char *) = dlsym(RTLD_DEFAULT, "mono_class_from_name");
     void *(*method_from_name)(void *, const char *, int) = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
     void *(*invoke)(void *, void *, void **, void **) = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-    if (!root_domain || !attach || !detach || !image_loaded || !class_from_name || !method_from_name || !invoke) return;
-    void *thread = attach(root_domain());
-    void *image = image_loaded("System.Windows.Forms");
-    void *klass = image ? class_from_name(image, "System.Windows.Forms", "XplatUI") : NULL;
-    void *method = klass ? method_from_name(klass, "PostMessage", 4) : NULL;
+    if (!domain || !domain_get || !domain_set || !attach || !detach || !image_loaded || !class_from_name || !method_from_name || !invoke) return;
+    /* a thread of the program (reset from managed code) stays attached; the device's own is attached for the call */
+    void *current = domain_get();
+    void *thread = current ? NULL : attach(domain);
+    if (current && current != domain) domain_set(domain, 0);
+    void *image = image_loaded(assembly);
+    void *klass = image ? class_from_name(image, ns, klass_name) : NULL;
+    void *method = klass ? method_from_name(klass, name, nargs) : NULL;
     if (method) {
         void *exception = NULL;
-        void *args[4] = { &window, &msg, &wparam, &lparam };
         invoke(method, NULL, args, &exception);
     }
-    detach(thread);
+    if (current && current != domain) domain_set(current, 0);
+    if (thread) detach(thread);
 }
