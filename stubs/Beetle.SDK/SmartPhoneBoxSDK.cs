@@ -111,6 +111,8 @@ namespace Beetle.SDK
     {
         const string BoxPrefix = "USB#VID_0416&PID_5020#";
         const int ReportSize = 512;
+        // The box acts on a command over USB before it reports: the caller's call has returned by then.
+        static readonly TimeSpan ReportDelay = TimeSpan.FromMilliseconds(200);
 
         class Box
         {
@@ -126,7 +128,7 @@ namespace Beetle.SDK
             public CallRecord_t Record;
         }
 
-        class Report { public Box Box; public REPORT_CMD_E Cmd; public object Data; }
+        class Report { public Box Box; public REPORT_CMD_E Cmd; public object Data; public DateTime Due; }
 
         static readonly object sync = new object();
         static readonly Dictionary<string, Box> boxes = new Dictionary<string, Box>();
@@ -456,7 +458,7 @@ namespace Beetle.SDK
 
         static void Enqueue(Box box, REPORT_CMD_E cmd, object data)
         {
-            reports.Enqueue(new Report { Box = box, Cmd = cmd, Data = data });
+            reports.Enqueue(new Report { Box = box, Cmd = cmd, Data = data, Due = DateTime.UtcNow + ReportDelay });
             pending++;
             Monitor.PulseAll(sync);
         }
@@ -473,6 +475,12 @@ namespace Beetle.SDK
                     {
                         Monitor.Wait(sync, 300);
                         try { Scan(); } catch (IOException) { }
+                        continue;
+                    }
+                    var wait = reports.Peek().Due - DateTime.UtcNow;
+                    if (wait > TimeSpan.Zero)
+                    {
+                        Monitor.Wait(sync, wait);
                         continue;
                     }
                     report = reports.Dequeue();
