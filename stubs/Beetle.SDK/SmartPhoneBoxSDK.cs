@@ -204,9 +204,15 @@ namespace Beetle.SDK
             return deviceName != null && boxes.TryGetValue(deviceName, out var box) && box.Plugged && !box.Closed ? box : null;
         }
 
+        // A result lives in the SDK's own memory, one block a kind of result and a calling thread,
+        // until that thread's next call of its kind.
+        [ThreadStatic] static Dictionary<Type, IntPtr> results;
+
         static IntPtr Out<T>(T value)
         {
-            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(T)));
+            if (results == null) results = new Dictionary<Type, IntPtr>();
+            if (!results.TryGetValue(typeof(T), out var p))
+                results[typeof(T)] = p = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(T)));
             Marshal.StructureToPtr(value, p, false);
             return p;
         }
