@@ -36,7 +36,8 @@ namespace ZalnoRo.Tests
             using (var app = new App())
             using (var page = new Client())
             {
-                page.Send(CallMessageType.Dial, new { phoneNumber = "13800000000" }, "corp7", "agent9");
+                // a Chinese userId goes into the object key as its MD5
+                page.Send(CallMessageType.Dial, new { phoneNumber = "13800000000" }, "corp7", "张三");
                 page.Next(CallBackMessageType.CallOutGoing);
                 page.Next(CallBackMessageType.CallRingBack);
                 SmartPhoneBoxSDK.FarEnd("pickup");
@@ -44,7 +45,7 @@ namespace ZalnoRo.Tests
                 SmartPhoneBoxSDK.FarEnd("hangup");
                 page.Next(CallBackMessageType.DailinEnd);
                 var url = (string)page.Next(CallBackMessageType.CallRecord, 20)["recordUrl"];
-                Assert.StartsWith(Bucket + "callcenter/corp7/agent9_out", url);
+                Assert.StartsWith(Bucket + "callcenter/corp7/" + Echo.GetMD5HashString(System.Text.Encoding.UTF8, "张三") + "_out", url);
                 Assert.EndsWith(".mp3", url);
 
                 var upload = Path.Combine(folder, "test-bucket", url.Substring(Bucket.Length));
