@@ -96,10 +96,10 @@ namespace ZalnoRo.Tests
                 app.On(() => ((Button)app.Control("menuButton")).PerformClick());
                 app.Click(app.Form, "menuListUpdateButton");
                 var dialog = app.Dialog<UpdateForm>();
-                Assert.Equal("最新固件版本：V2.0-785", dialog.Invoke(new Func<string>(() => App.Control(dialog, "newVersionLabel").Text)));
+                Assert.Equal("最新固件版本：V2.0-785", app.On(() => App.Control(dialog, "newVersionLabel").Text));
                 app.Click(dialog, "upgradeButton");
-                Isolated.Until(() => (string)dialog.Invoke(new Func<string>(() => App.Control(dialog, "messageLabel").Text)) == "固件升级成功", "固件升级成功");
-                Assert.Equal("当前固件版本：V2.0-785", dialog.Invoke(new Func<string>(() => App.Control(dialog, "currentVersionLabel").Text)));
+                Isolated.Until(() => app.On(() => App.Control(dialog, "messageLabel").Text) == "固件升级成功", "固件升级成功");
+                Assert.Equal("当前固件版本：V2.0-785", app.On(() => App.Control(dialog, "currentVersionLabel").Text));
 
                 IntPtr info = IntPtr.Zero;
                 Assert.True(SmartPhoneBoxSDK.GetProductInfos_Multi(Bus.BoxName, ref info));
