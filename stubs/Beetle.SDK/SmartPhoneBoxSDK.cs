@@ -226,6 +226,16 @@ namespace Beetle.SDK
             }
         }
 
+        // A read of a connected box: the pointer that make gives, false when the box is not
+        // connected or make gives none.
+        static bool Read(string deviceName, ref IntPtr ptr, Func<Box, IntPtr> make)
+        {
+            IntPtr result = IntPtr.Zero;
+            bool ok = With(deviceName, b => (result = make(b)) != IntPtr.Zero);
+            ptr = result;
+            return ok;
+        }
+
         public static IntPtr Initialize_Multi()
         {
             lock (sync)
@@ -247,46 +257,26 @@ namespace Beetle.SDK
 
         public static bool CloseDevice_Multi(string deviceName) => With(deviceName, b => b.Closed = true);
 
-        public static bool GetProductInfos_Multi(string deviceName, ref IntPtr info)
+        public static bool GetProductInfos_Multi(string deviceName, ref IntPtr info) => Read(deviceName, ref info, b =>
         {
-            IntPtr result = IntPtr.Zero;
-            bool ok = With(deviceName, b =>
-            {
-                var head = ReadFile(b.File).DefaultIfEmpty("").First().Split(' ');
-                result = Out(new ProductInfo { model_name = head[0], sw_version = head.Length > 1 ? head[1] : "" });
-                return true;
-            });
-            info = result;
-            return ok;
+            var head = ReadFile(b.File).DefaultIfEmpty("").First().Split(' ');
+            return Out(new ProductInfo { model_name = head[0], sw_version = head.Length > 1 ? head[1] : "" });
+        });
+
+        public static bool GetSignalLevel_Multi(string deviceName, ref IntPtr level) => Read(deviceName, ref level, b => b.Signal);
+
+        // The current SIM (its index and line of the box file), or none.
+        static IntPtr CurrentSim(Box b, Func<int, string[], IntPtr> make)
+        {
+            var sims = Sims(b);
+            return sims.Length == 0 ? IntPtr.Zero : make(b.Sim % sims.Length, sims[b.Sim % sims.Length]);
         }
 
-        public static bool GetSignalLevel_Multi(string deviceName, ref IntPtr level)
-        {
-            IntPtr result = IntPtr.Zero;
-            bool ok = With(deviceName, b => { result = b.Signal; return true; });
-            level = result;
-            return ok;
-        }
+        public static bool GetSIMService_Multi(string deviceName, ref IntPtr service) => Read(deviceName, ref service, b =>
+            CurrentSim(b, (index, sim) => Out(new SIMService_t { service_provider = sim[0].Trim(), sim_ccid = sim.Length > 1 ? sim[1].Trim() : "" })));
 
-        static bool CurrentSim(string deviceName, Func<Box, string[], IntPtr> make, ref IntPtr ptr)
-        {
-            IntPtr result = IntPtr.Zero;
-            bool ok = With(deviceName, b =>
-            {
-                var sims = Sims(b);
-                if (sims.Length == 0) return false;
-                result = make(b, sims[b.Sim % sims.Length]);
-                return true;
-            });
-            ptr = result;
-            return ok;
-        }
-
-        public static bool GetSIMService_Multi(string deviceName, ref IntPtr service) =>
-            CurrentSim(deviceName, (b, sim) => Out(new SIMService_t { service_provider = sim[0].Trim(), sim_ccid = sim.Length > 1 ? sim[1].Trim() : "" }), ref service);
-
-        public static bool SIMCB_GetCurSIM_Multi(string deviceName, ref IntPtr cur) =>
-            CurrentSim(deviceName, (b, sim) => Out(new SIMCBCur { simid = b.Sim % Sims(b).Length }), ref cur);
+        public static bool SIMCB_GetCurSIM_Multi(string deviceName, ref IntPtr cur) => Read(deviceName, ref cur, b =>
+            CurrentSim(b, (index, sim) => Out(new SIMCBCur { simid = index })));
 
         public static bool SIMCB_SwitchNext_Multi(string deviceName) => With(deviceName, b =>
         {
@@ -299,13 +289,7 @@ namespace Beetle.SDK
 
         public static bool SetVolumeSettings_Multi(string deviceName, VolumeSettings settings) => With(deviceName, b => { b.Volume = settings; return true; });
 
-        public static bool GetVolumeSettings_Multi(string deviceName, ref IntPtr settings)
-        {
-            IntPtr result = IntPtr.Zero;
-            bool ok = With(deviceName, b => { result = Out(b.Volume); return true; });
-            settings = result;
-            return ok;
-        }
+        public static bool GetVolumeSettings_Multi(string deviceName, ref IntPtr settings) => Read(deviceName, ref settings, b => Out(b.Volume));
 
         public static bool SetCallSettings_Multi(string deviceName, CallSettings settings) => With(deviceName, b => { b.Call = settings; return true; });
 
@@ -313,13 +297,8 @@ namespace Beetle.SDK
 
         public static bool SetNotifyCallBack_Multi(string deviceName, DeviceNotifyCallBack_Multi callBack) => With(deviceName, b => { b.Notify = callBack; return true; });
 
-        public static bool GetDeviceState_Multi(string deviceName, ref IntPtr state)
-        {
-            IntPtr result = IntPtr.Zero;
-            bool ok = With(deviceName, b => { result = Out(new DeviceState_t { state = (int)b.State }); return true; });
-            state = result;
-            return ok;
-        }
+        public static bool GetDeviceState_Multi(string deviceName, ref IntPtr state) =>
+            Read(deviceName, ref state, b => Out(new DeviceState_t { state = (int)b.State }));
 
         static uint Now => (uint)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 
@@ -362,26 +341,21 @@ namespace Beetle.SDK
         /// <summary>
         /// Sends an AT command; the box's reply comes back as an ANSI string.
         /// </summary>
-        public static bool SendATCommand_Multi(string deviceName, string command, ref IntPtr reply)
+        public static bool SendATCommand_Multi(string deviceName, string command, ref IntPtr reply) => Read(deviceName, ref reply, b =>
         {
-            string text = null;
-            bool ok = With(deviceName, b =>
+            var sims = Sims(b);
+            var sim = sims.Length > 0 ? sims[b.Sim % sims.Length] : null;
+            string text;
+            switch ((command ?? "").Trim().ToUpperInvariant())
             {
-                var sims = Sims(b);
-                var sim = sims.Length > 0 ? sims[b.Sim % sims.Length] : null;
-                switch ((command ?? "").Trim().ToUpperInvariant())
-                {
-                    case "AT": text = "OK"; break;
-                    case "AT+CSQ": text = "+CSQ: " + Marshal.ReadByte(b.Signal) + ",99\r\nOK"; break;
-                    case "AT+CCID": text = sim != null && sim.Length > 1 ? sim[1].Trim() + "\r\nOK" : "ERROR"; break;
-                    case "AT+CGMR": text = ReadFile(b.File)[0].Split(' ').Skip(1).FirstOrDefault() + "\r\nOK"; break;
-                    default: text = "ERROR"; break;
-                }
-                return true;
-            });
-            reply = ok ? Marshal.StringToHGlobalAnsi(text) : IntPtr.Zero;
-            return ok;
-        }
+                case "AT": text = "OK"; break;
+                case "AT+CSQ": text = "+CSQ: " + Marshal.ReadByte(b.Signal) + ",99\r\nOK"; break;
+                case "AT+CCID": text = sim != null && sim.Length > 1 ? sim[1].Trim() + "\r\nOK" : "ERROR"; break;
+                case "AT+CGMR": text = ReadFile(b.File)[0].Split(' ').Skip(1).FirstOrDefault() + "\r\nOK"; break;
+                default: text = "ERROR"; break;
+            }
+            return Marshal.StringToHGlobalAnsi(text);
+        });
 
         public static bool IsExistUnexecutedCommand()
         {
