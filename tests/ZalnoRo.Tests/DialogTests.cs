@@ -83,6 +83,23 @@ namespace ZalnoRo.Tests
         }
 
         [Fact]
+        public void TheDefaultRecordingPlaysToItsEnd() => Isolated.Run(TheDefaultRecordingPlaysToItsEndBody);
+
+        static void TheDefaultRecordingPlaysToItsEndBody()
+        {
+            using (var app = Start(Bus.SampleBox))
+            {
+                var dialog = Open<WaveForm>(app, "menuListWaveButton");
+                Func<string> text = () => app.On(() => App.Control(dialog, "defaultPlaybutton").Text);
+                app.Click(dialog, "defaultPlaybutton");
+                Isolated.Until(() => text() == "停止播放", "playback to start");
+                // Audio/default.m4a lasts 2 s: the bar counts its whole seconds plus one.
+                Assert.Equal(3, app.On(() => ((ProgressBar)App.Control(dialog, "playProgressBar")).Maximum));
+                Isolated.Until(() => text() == "播放默认录音", "playback to end");
+            }
+        }
+
+        [Fact]
         public void TheAtDialogShowsTheBoxsReplies() => Isolated.Run(TheAtDialogShowsTheBoxsRepliesBody);
 
         static void TheAtDialogShowsTheBoxsRepliesBody()

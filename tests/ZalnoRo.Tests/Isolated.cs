@@ -119,7 +119,7 @@ namespace ZalnoRo.Tests
             {
                 On(() =>
                 {
-                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList()) dialog.Close();
+                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f != Form).Reverse().ToList()) dialog.Close();
                     ((Button)Control("closeButton")).PerformClick();
                 });
             }
