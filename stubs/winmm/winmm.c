@@ -54,7 +54,7 @@ typedef void (*wave_callback)(void *handle, uint32_t msg, uintptr_t instance, WA
 typedef struct {
     int used, alive, output, running;
     uint32_t bytes_per_sec, flags;
-    uintptr_t callback, instance;
+    uintptr_t callback, instance, id;
     void *domain;
     WAVEHDR *queue[MAX_QUEUE];
     int queued;
@@ -64,6 +64,7 @@ typedef struct {
 static void mono_call(void *domain, const char *assembly, const char *ns, const char *klass_name, const char *name, int nargs, void **args);
 
 static HANDLE_T handles[MAX_HANDLES];
+static uintptr_t opened; /* devices opened so far: no two get the same handle, as on Windows */
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static pthread_cond_t wake = PTHREAD_COND_INITIALIZER;
 
@@ -139,8 +140,8 @@ uint32_t waveOutGetDevCaps(uintptr_t id, unsigned char *caps, uint32_t size) { r
 
 static HANDLE_T *handle(void *h)
 {
-    uintptr_t i = (uintptr_t)h;
-    return i >= 1 && i <= MAX_HANDLES && handles[i - 1].used ? &handles[i - 1] : NULL;
+    uintptr_t i = (uintptr_t)h % MAX_HANDLES;
+    return h && handles[i].used && handles[i].id == (uintptr_t)h ? &handles[i] : NULL;
 }
 
 /* Hands a buffer back to the program: through the function it gave, the event it gave (a Mono
@@ -169,7 +170,7 @@ static void *run(void *arg)
 {
     uintptr_t index = (uintptr_t)arg;
     HANDLE_T *d = &handles[index];
-    void *h = (void *)(index + 1);
+    void *h = (void *)d->id;
     pthread_mutex_lock(&lock);
     while (d->used) {
         if (d->queued == 0 || !d->running) {
@@ -218,11 +219,12 @@ static uint32_t open_device(void **out, uintptr_t id, const WAVEFORMAT *format, 
             handles[i].callback = callback;
             handles[i].instance = instance;
             handles[i].flags = flags;
+            handles[i].id = ++opened * MAX_HANDLES + i;
             /* the Mono application domain that opened the device, whose statics the callback reaches */
             void *(*domain_get)(void) = dlsym(RTLD_DEFAULT, "mono_domain_get");
             handles[i].domain = domain_get ? domain_get() : NULL;
             pthread_create(&handles[i].thread, NULL, run, (void *)i);
-            *out = (void *)(i + 1);
+            *out = (void *)handles[i].id;
             pthread_mutex_unlock(&lock);
             return MMSYSERR_NOERROR;
         }
