@@ -1,9 +1,13 @@
 // The menu's dialogs: 声音调试 (WaveForm) against the sound stand-in and the box, AT调试 (ATForm).
 using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using Beetle.SDK;
+using NAudio.Wave;
 using Xunit;
 
 namespace ZalnoRo.Tests
@@ -83,9 +87,9 @@ namespace ZalnoRo.Tests
         }
 
         [Fact]
-        public void TheDefaultRecordingPlaysToItsEnd() => Isolated.Run(TheDefaultRecordingPlaysToItsEndBody);
+        public void TheDefaultRecordingPlaysToItsEndAndARecordingFollows() => Isolated.Run(TheDefaultRecordingPlaysToItsEndAndARecordingFollowsBody);
 
-        static void TheDefaultRecordingPlaysToItsEndBody()
+        static void TheDefaultRecordingPlaysToItsEndAndARecordingFollowsBody()
         {
             using (var app = Start(Bus.SampleBox))
             {
@@ -96,6 +100,25 @@ namespace ZalnoRo.Tests
                 // Audio/default.m4a lasts 2 s: the bar counts its whole seconds plus one.
                 Assert.Equal(3, app.On(() => ((ProgressBar)App.Control(dialog, "playProgressBar")).Maximum));
                 Isolated.Until(() => text() == "播放默认录音", "playback to end");
+
+                // The closed player's handle is stale: the recorder opened next must not answer to it.
+                app.Click(dialog, "recordButton");
+                Thread.Sleep(1000);
+                app.Click(dialog, "recordButton");
+                Isolated.Until(() => Recorded() > TimeSpan.Zero, "the recording to be written");
+            }
+        }
+
+        // The WAV's header holds its length once the recording has stopped; until then it may be unreadable.
+        static TimeSpan Recorded()
+        {
+            try
+            {
+                using (var reader = new WaveFileReader(Directory.GetFiles("Audio", "recorded*.wav").Single())) return reader.TotalTime;
+            }
+            catch (Exception e) when (e is IOException || e is FormatException)
+            {
+                return TimeSpan.Zero;
             }
         }
 
