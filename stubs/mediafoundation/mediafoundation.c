@@ -371,29 +371,31 @@ static HRESULT read_sample(Reader *self, uint32_t stream, uint32_t control, uint
     *flags = 0;
     *out = NULL;
     *timestamp = self->start + self->frames * 10000000 / self->rate;
-    if (!self->ended && !self->pcm && start_decoding(self) != S_OK) return E_FAIL;
-    if (!self->ended) {
-        if (!(buffer = new_object(sizeof(Buffer) + FRAMES_PER_SAMPLE * frame, buffer_vtbl, buffer_iids, NULL)))
-            return E_OUTOFMEMORY;
-        frames = fread(buffer->data, frame, FRAMES_PER_SAMPLE, self->pcm);
-        if (frames > 0) {
-            buffer->capacity = FRAMES_PER_SAMPLE * frame;
-            buffer->length = frames * frame;
-            self->frames += frames;
-            if (!(*out = new_object(sizeof(Sample), sample_vtbl, sample_iids, sample_destroy))) {
-                release(&buffer->base);
-                return E_OUTOFMEMORY;
-            }
-            (*out)->buffer = buffer;
-            return S_OK;
-        }
+    if (self->ended) {
+        *flags = MF_SOURCE_READERF_ENDOFSTREAM;
+        return S_OK;
+    }
+    if (!self->pcm && start_decoding(self) != S_OK) return E_FAIL;
+    if (!(buffer = new_object(sizeof(Buffer) + FRAMES_PER_SAMPLE * frame, buffer_vtbl, buffer_iids, NULL)))
+        return E_OUTOFMEMORY;
+    frames = fread(buffer->data, frame, FRAMES_PER_SAMPLE, self->pcm);
+    if (frames == 0) {
         release(&buffer->base);
         self->ended = 1;
         failed = finish(self->pcm, self->ffmpeg, 0);
         self->pcm = NULL;
         if (failed) return E_FAIL;
+        *flags = MF_SOURCE_READERF_ENDOFSTREAM;
+        return S_OK;
     }
-    *flags = MF_SOURCE_READERF_ENDOFSTREAM;
+    buffer->capacity = FRAMES_PER_SAMPLE * frame;
+    buffer->length = frames * frame;
+    self->frames += frames;
+    if (!(*out = new_object(sizeof(Sample), sample_vtbl, sample_iids, sample_destroy))) {
+        release(&buffer->base);
+        return E_OUTOFMEMORY;
+    }
+    (*out)->buffer = buffer;
     return S_OK;
 }
 
