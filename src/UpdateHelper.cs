@@ -21,9 +21,9 @@ namespace ZalnoRo
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(serviceUrl);
                 request.ContentType = "text/html;chartset=UTF-8";
                 request.Method = "GET";
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream myResponseStream = response.GetResponseStream();
-                StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8);
+                using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                using Stream myResponseStream = response.GetResponseStream();
+                using StreamReader myStreamReader = new StreamReader(myResponseStream, Encoding.UTF8);
                 string retString = myStreamReader.ReadToEnd();
                 myStreamReader.Close();
                 myResponseStream.Close();
@@ -182,9 +182,9 @@ namespace ZalnoRo
 
                         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Program.newFirmWareDownloadURL);
                         request.Method = "GET";
-                        HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                        Stream myResponseStream = response.GetResponseStream();
-                        Stream myStreamSave = new FileStream(fileName, FileMode.Create);
+                        using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                        using Stream myResponseStream = response.GetResponseStream();
+                        using Stream myStreamSave = new FileStream(fileName, FileMode.Create);
                         //利用IO流 复制代码
                         byte[] arry = new byte[1024];
                         //循环读取并写入到文件
@@ -241,9 +241,9 @@ namespace ZalnoRo
 
                         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Program.newClientVerUrl);
                         request.Method = "GET";
-                        HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                        Stream myResponseStream = response.GetResponseStream();
-                        Stream myStreamSave = new FileStream(fileName, FileMode.Create);
+                        using HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                        using Stream myResponseStream = response.GetResponseStream();
+                        using Stream myStreamSave = new FileStream(fileName, FileMode.Create);
                         //利用IO流 复制代码
                         byte[] arry = new byte[1024];
                         //循环读取并写入到文件
