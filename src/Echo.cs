@@ -258,9 +258,10 @@ namespace ZalnoRo
                             break;
                         }
                     }
-                    // When reconnection works, the method returns quietly. BoxDisconnected is only
-                    // broadcast after every retry has failed.
-                    if (result) return;
+                    // When reconnection works, the method returns quietly, also when it was the last
+                    // retry that set the name again. BoxDisconnected is only broadcast after every
+                    // retry has failed.
+                    if (result || !string.IsNullOrWhiteSpace(Program.deviceName)) return;
                     mainForm.breakDevice();
                     callBackMessage.callbackType = CallBackMessageType.BoxDisconnected;
                 }
@@ -598,15 +599,24 @@ namespace ZalnoRo
                 writer.Write(a.Buffer, 0, a.BytesRecorded);
             };
             // The writer is disposed when recording stops, which finishes the WAV header.
-            // LastCallRecord reads the file only after that.
+            // LastCallRecord reads the file only after that. The handler disposes the capture that
+            // stopped, and clears the field only while it still holds that capture.
             wavIn.RecordingStopped += (s, a) =>
             {
                 writer?.Dispose();
                 writer = null;
-                wavIn?.Dispose();
-                wavIn = null;
+                ((WaveInEvent)s).Dispose();
+                if (wavIn == s) wavIn = null;
             };
-            wavIn.StartRecording();
+            try
+            {
+                wavIn.StartRecording();
+            }
+            catch
+            {
+                writer.Dispose();
+                throw;
+            }
             return true;
         }
 
@@ -710,10 +720,18 @@ namespace ZalnoRo
                 {
                     writer?.Dispose();
                     writer = null;
-                    wavIn?.Dispose();
-                    wavIn = null;
+                    ((WaveInEvent)s).Dispose();
+                    if (wavIn == s) wavIn = null;
                 };
-                wavIn.StartRecording();
+                try
+                {
+                    wavIn.StartRecording();
+                }
+                catch
+                {
+                    writer.Dispose();
+                    throw;
+                }
                 logger.Info("Answer(string phoneNumber, string corpid, string userId) 方法中 curWaveFileName = " + curWaveFileName);
             }
             return ret;
@@ -763,7 +781,7 @@ namespace ZalnoRo
                 {
                     wavIn?.StopRecording();
                     // The field is cleared so the next call starts with a fresh capture. The
-                    // RecordingStopped handler then disposes the instance it holds.
+                    // RecordingStopped handler then disposes the capture that stopped.
                     wavIn = null; // 设置为空值，防止下一次拨号发生冲突
                 }
                 catch (Exception e)
@@ -941,14 +959,15 @@ namespace ZalnoRo
 
             try
             {
-                // A failed upload is only logged. The record URL below is still sent and
-                // curWaveFileName is still cleared, so the page receives a link whether or not the
-                // upload succeeded.
+                // When the upload cannot be started, the record is sent without a recordUrl, as for
+                // a record with no file name.
                 AliyunOssService.AsyncPutObject(strMp3, ossKey);
             }
             catch (Exception)
             {
                 logger.Error("往阿里云上传语音失败，文件" + curWaveFileName);
+                curWaveFileName = null;
+                return true;
             }
 
             callBackMessage.message["recordUrl"] = "https://" + AliyunOssConfig.BucketName + "." + AliyunOssConfig.EndpointWithoutSchema + "/" + ossKey;

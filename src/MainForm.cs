@@ -280,7 +280,12 @@ namespace ZalnoRo
                 websocketCheckPictureBox.Visible = true;
                 websocketTitleLabel.Visible = true;
                 websocketLoadding.Visible = true;
-                WebsocketInit();
+                // A server that is already listening holds the port itself, so it is not checked
+                // again, as in linkButton_Click.
+                if (Program.wssv == null || !Program.wssv.IsListening)
+                {
+                    WebsocketInit();
+                }
 
                 if (Echo.mainForm == null)
                 {
@@ -430,8 +435,12 @@ namespace ZalnoRo
                         linkButton.Text = "重新连接";
                         pictureBox1.BackgroundImage = Resources.logo_break;
                     }
+                    // The images of the last tick are released once the new ones are shown.
+                    Image oldSim1Image = sim1ValuePictureBox.Image, oldSim2Image = sim2ValuePictureBox.Image;
                     sim1ValuePictureBox.Image = GetImageBySignal(Sim1SignalValue);
                     sim2ValuePictureBox.Image = GetImageBySignal(Sim2SignalValue);
+                    oldSim1Image?.Dispose();
+                    oldSim2Image?.Dispose();
                     ttSim1.SetToolTip(this.sim1ValuePictureBox, (Sim1SignalValue == 255) ? "注册网络失败" : Sim1SignalValue.ToString());
                     ttSim2.SetToolTip(this.sim2ValuePictureBox, (Sim2SignalValue == 255) ? "注册网络失败" : Sim2SignalValue.ToString());
 
@@ -570,6 +579,8 @@ namespace ZalnoRo
             // Initialize_Multi is called repeatedly and returns one device index per call. The
             // loop ends at the first null or blank result. Duplicates are skipped, and the first
             // collected device becomes Program.deviceName, or an empty string if none was found.
+            // The list starts empty each time, so a device that has gone is not chosen again.
+            deviceList.Clear();
             while (true)
             {
                 device_index = Marshal.PtrToStringAnsi(SmartPhoneBoxSDK.Initialize_Multi());

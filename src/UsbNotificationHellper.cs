@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 
 using System.Management;
 using Newtonsoft.Json;
@@ -12,9 +13,10 @@ namespace ZalnoRo
     public class UsbNotificationHellper
     {
         private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
-        private static bool InsertFlag = false;
+        private static int InsertFlag = 0;
 
         private static ManagementEventWatcher w = null;
+        private static ManagementEventWatcher insertWatcher = null;
 
         public static MainForm mainForm;
 
@@ -59,7 +61,7 @@ namespace ZalnoRo
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message);
+                logger.Error(e, "USB移除事件监视注册失败");
                 if (w != null)
                 {
                     w.Stop();
@@ -82,16 +84,16 @@ namespace ZalnoRo
                 q.WithinInterval = new TimeSpan(0, 0, 3);
 
                 q.Condition = @"TargetInstance ISA 'Win32_USBControllerdevice'";
-                w = new ManagementEventWatcher(scope, q);
-                w.EventArrived += new EventArrivedEventHandler(USBInserted);
-                w.Start();
+                insertWatcher = new ManagementEventWatcher(scope, q);
+                insertWatcher.EventArrived += new EventArrivedEventHandler(USBInserted);
+                insertWatcher.Start();
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message);
-                if (w != null)
+                logger.Error(e, "USB插入事件监视注册失败");
+                if (insertWatcher != null)
                 {
-                    w.Stop();
+                    insertWatcher.Stop();
                 }
             }
 
@@ -117,7 +119,7 @@ namespace ZalnoRo
                 index1 = index1 < 0 ? int.MaxValue : index1;
                 int index2 = path.IndexOf("#", index);
                 index2 = index2 < 0 ? int.MaxValue : index2;
-                int lastIndex = Math.Min(Math.Min(index0, index1), index2);
+                int lastIndex = Math.Min(Math.Min(Math.Min(index0, index1), index2), path.Length);
                 if (lastIndex >= 0)
                 {
                     pid = Convert.ToInt32(path.Substring(index + "PID_".Length, lastIndex - index - "PID_".Length), 16);
@@ -132,7 +134,7 @@ namespace ZalnoRo
                 index1 = index1 < 0 ? int.MaxValue : index1;
                 int index2 = path.IndexOf("#", index);
                 index2 = index2 < 0 ? int.MaxValue : index2;
-                int lastIndex = Math.Min(Math.Min(index0, index1), index2);
+                int lastIndex = Math.Min(Math.Min(Math.Min(index0, index1), index2), path.Length);
                 if (lastIndex >= 0)
                 {
                     vid = Convert.ToInt32(path.Substring(index + "VID_".Length, lastIndex - index - "VID_".Length), 16);
@@ -211,14 +213,13 @@ namespace ZalnoRo
             {
                 logger.Info("USB Insert");
 
-                if (!InsertFlag && !string.IsNullOrWhiteSpace(Program.deviceName))
+                //加个标志位 不然插入的时候会跑2边
+                if (!string.IsNullOrWhiteSpace(Program.deviceName) && Interlocked.Exchange(ref InsertFlag, 1) == 0)
                 {
-                    //加个标志位 不然插入的时候会跑2边
-                    InsertFlag = true;
                     //插入的时候，进行状态检查
                     mainForm.InitAndCheckForOther();
                     Echo.ReconnectCallBack();
-                    InsertFlag = false;
+                    InsertFlag = 0;
                 }
 
             }

@@ -1,5 +1,6 @@
 // The WebSocket API: a page's commands through Echo, and the box's events that it broadcasts.
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Beetle.SDK;
 using Xunit;
@@ -166,6 +167,41 @@ namespace ZalnoRo.Tests
                 Isolated.Until(() => Program.wssv.IsListening && app.Text("LinkStatusLabel") == "已连接设备", "the server and the box back");
                 using (var page = new Client())
                     Assert.True((bool)page.Send(CallMessageType.Initialize)["result"]["success"]);
+            }
+        }
+
+        [Fact]
+        public void ABoxBackForTheLastReconnectAttemptStaysTheDevice() => Isolated.Run(ABoxBackForTheLastReconnectAttemptStaysTheDeviceBody);
+
+        static void ABoxBackForTheLastReconnectAttemptStaysTheDeviceBody()
+        {
+            using (var app = StartWithBox(Bus.SampleBox, "headset"))
+            {
+                Bus.Unplug(Bus.Box);
+                // Each of the three attempts looks for the box, waits 1 s, then 0.5 s more: the box
+                // comes back 1.2 s after the first has failed, while the second waits.
+                Isolated.Until(() => app.Text("deviceTitleLabel") == "话机设备初始化失败", "the first attempt to fail");
+                Thread.Sleep(1200);
+                Bus.Plug(Bus.Box, Bus.SampleBox);
+                Isolated.Until(() => Program.deviceName == Bus.BoxName, "the last attempt");
+                Thread.Sleep(2000);
+                Assert.False(Application.OpenForms.OfType<DisconnectedForm>().Any(), "the disconnected dialog");
+                Assert.Equal(Bus.BoxName, Program.deviceName);
+                Assert.Equal("已连接设备", app.Text("LinkStatusLabel"));
+            }
+        }
+
+        [Fact]
+        public void AnotherBoxPluggedInForTheFirstBecomesTheDevice() => Isolated.Run(AnotherBoxPluggedInForTheFirstBecomesTheDeviceBody);
+
+        static void AnotherBoxPluggedInForTheFirstBecomesTheDeviceBody()
+        {
+            using (var app = StartWithBox(Bus.SampleBox, "headset"))
+            {
+                Bus.Unplug(Bus.Box);
+                Bus.Plug("USB#VID_0416&PID_5020#0002", "EV720 V1.0.3\nCHN-CT,89860311111111111111,20\n");
+                Isolated.Until(() => Program.deviceName == "EV720_0002" && app.Text("LinkStatusLabel") == "已连接设备", "the new box", 15);
+                Isolated.Until(() => app.Text("sim1NameLabel") == "中国电信", "its operator");
             }
         }
     }
