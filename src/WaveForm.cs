@@ -224,9 +224,11 @@ namespace ZalnoRo
                 wavIn.DataAvailable += (s, a) =>
                 {
                     writer.Write(a.Buffer, 0, a.BytesRecorded);
-                    // Only the first 16-bit sample of each buffer is kept, not the buffer's peak;
-                    // the meter timer reads this field on the UI thread.
-                    maxIn = BitConverter.ToInt16(a.Buffer, 0);
+                    // The buffer's peak, its largest 16-bit sample by size, is kept; the meter timer
+                    // reads this field on the UI thread.
+                    float peak = 0;
+                    for (int i = 0; i + 1 < a.BytesRecorded; i += 2) peak = Math.Max(peak, Math.Abs((float)BitConverter.ToInt16(a.Buffer, i)));
+                    maxIn = peak;
                 };
                 // The writer is disposed when recording stops so the WAV header gets its final
                 // length; without this the file cannot be played back.
@@ -236,7 +238,15 @@ namespace ZalnoRo
                     writer?.Dispose();
                     writer = null;
                 };
-                wavIn.StartRecording();
+                try
+                {
+                    wavIn.StartRecording();
+                }
+                catch
+                {
+                    writer.Dispose();
+                    throw;
+                }
                 recordButton.Text = "停止录音";
             }
             else
@@ -312,7 +322,7 @@ namespace ZalnoRo
                         MessageBox.Show("默认录音文件不存在");
                         return;
                     }
-                    MessageBox.Show("默认录音文件不存在");
+                    MessageBox.Show("播放默认录音失败：" + ex.Message);
                 }
 
             }
@@ -450,8 +460,7 @@ namespace ZalnoRo
                     recordProgressBar.Value = 100;
                     return;
                 }
-                // maxVol can only be negative when the sample is -32768, since dividing by 10
-                // keeps it inside the int16 range.
+                // maxIn is a peak and never negative, so maxVol is not negative either.
                 if (maxVol < 0)
                 {
                     recordProgressBar.Value = 0;
@@ -476,6 +485,10 @@ namespace ZalnoRo
             if (deviceTypeNum == 0) return;
             volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
+            if (!resultSetvs)
+            {
+                MessageBox.Show("设置声音大小失败!");
+            }
         }
 
         private void OutTrackBar_MouseUp(object sender, MouseEventArgs e)
@@ -486,6 +499,10 @@ namespace ZalnoRo
             if (deviceTypeNum == 0) return;
             volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
+            if (!resultSetvs)
+            {
+                MessageBox.Show("设置声音大小失败!");
+            }
         }
     }
 

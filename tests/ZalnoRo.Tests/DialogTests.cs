@@ -87,6 +87,24 @@ namespace ZalnoRo.Tests
         }
 
         [Fact]
+        public void TheSoundDialogOpensAfterSayingTheVolumeCouldNotBeRead() => Isolated.Run(TheSoundDialogOpensAfterSayingTheVolumeCouldNotBeReadBody);
+
+        static void TheSoundDialogOpensAfterSayingTheVolumeCouldNotBeReadBody()
+        {
+            using (var app = Start(Bus.SampleBox))
+            {
+                // The box goes before the program has heard of it: the dialog's reads fail.
+                app.On(() => ((Button)app.Control("menuButton")).PerformClick());
+                Bus.Unplug(Bus.Box);
+                app.Click(app.Form, "menuListWaveButton");
+                Func<Form> message = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                Isolated.Until(() => app.On(message) != null, "读取声音大小设置失败!");
+                app.On(() => message().Close());
+                app.Dialog<WaveForm>();
+            }
+        }
+
+        [Fact]
         public void TheDefaultRecordingPlaysToItsEndAndARecordingFollows() => Isolated.Run(TheDefaultRecordingPlaysToItsEndAndARecordingFollowsBody);
 
         static void TheDefaultRecordingPlaysToItsEndAndARecordingFollowsBody()
