@@ -49,11 +49,11 @@ namespace ZalnoRo
             this.recordPanel = new System.Windows.Forms.Panel();
             this.recordProgressBar = new System.Windows.Forms.ProgressBar();
             this.playPanel = new System.Windows.Forms.Panel();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
-            this.timer2 = new System.Windows.Forms.Timer(this.components);
+            this.playTimer = new System.Windows.Forms.Timer(this.components);
+            this.recordTimer = new System.Windows.Forms.Timer(this.components);
             this.InTrackBar = new System.Windows.Forms.TrackBar();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.inVolumeLabel = new System.Windows.Forms.Label();
+            this.outVolumeLabel = new System.Windows.Forms.Label();
             this.OutTrackBar = new System.Windows.Forms.TrackBar();
             this.topPanel.SuspendLayout();
             this.recordPanel.SuspendLayout();
@@ -264,16 +264,16 @@ namespace ZalnoRo
             this.playPanel.Size = new System.Drawing.Size(570, 60);
             this.playPanel.TabIndex = 14;
             // 
-            // timer1
+            // playTimer
             // 
-            this.timer1.Enabled = true;
-            this.timer1.Interval = 1000;
-            this.timer1.Tick += new System.EventHandler(this.OnTimerTick1);
+            this.playTimer.Enabled = true;
+            this.playTimer.Interval = 1000;
+            this.playTimer.Tick += new System.EventHandler(this.OnPlayTimerTick);
             // 
-            // timer2
+            // recordTimer
             // 
-            this.timer2.Enabled = true;
-            this.timer2.Tick += new System.EventHandler(this.OnTimerTick2);
+            this.recordTimer.Enabled = true;
+            this.recordTimer.Tick += new System.EventHandler(this.OnRecordTimerTick);
             // 
             // InTrackBar
             // 
@@ -286,29 +286,29 @@ namespace ZalnoRo
             this.InTrackBar.TickStyle = System.Windows.Forms.TickStyle.None;
             this.InTrackBar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.InTrackBar_MouseUp);
             // 
-            // label1
+            // inVolumeLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.BackColor = System.Drawing.Color.Transparent;
-            this.label1.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
-            this.label1.Location = new System.Drawing.Point(16, 121);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(80, 17);
-            this.label1.TabIndex = 16;
-            this.label1.Text = "本地听到音量";
+            this.inVolumeLabel.AutoSize = true;
+            this.inVolumeLabel.BackColor = System.Drawing.Color.Transparent;
+            this.inVolumeLabel.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.inVolumeLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
+            this.inVolumeLabel.Location = new System.Drawing.Point(16, 121);
+            this.inVolumeLabel.Name = "inVolumeLabel";
+            this.inVolumeLabel.Size = new System.Drawing.Size(80, 17);
+            this.inVolumeLabel.TabIndex = 16;
+            this.inVolumeLabel.Text = "本地听到音量";
             // 
-            // label2
+            // outVolumeLabel
             // 
-            this.label2.AutoSize = true;
-            this.label2.BackColor = System.Drawing.Color.Transparent;
-            this.label2.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.label2.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
-            this.label2.Location = new System.Drawing.Point(324, 121);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(80, 17);
-            this.label2.TabIndex = 18;
-            this.label2.Text = "对方听到音量";
+            this.outVolumeLabel.AutoSize = true;
+            this.outVolumeLabel.BackColor = System.Drawing.Color.Transparent;
+            this.outVolumeLabel.Font = new System.Drawing.Font("微软雅黑", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.outVolumeLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
+            this.outVolumeLabel.Location = new System.Drawing.Point(324, 121);
+            this.outVolumeLabel.Name = "outVolumeLabel";
+            this.outVolumeLabel.Size = new System.Drawing.Size(80, 17);
+            this.outVolumeLabel.TabIndex = 18;
+            this.outVolumeLabel.Text = "对方听到音量";
             // 
             // OutTrackBar
             // 
@@ -327,9 +327,9 @@ namespace ZalnoRo
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(245)))), ((int)(((byte)(245)))), ((int)(((byte)(248)))));
             this.ClientSize = new System.Drawing.Size(600, 400);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.outVolumeLabel);
             this.Controls.Add(this.OutTrackBar);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.inVolumeLabel);
             this.Controls.Add(this.InTrackBar);
             this.Controls.Add(this.playPanel);
             this.Controls.Add(this.recordPanel);

@@ -32,13 +32,13 @@ namespace ZalnoRo
         private Button recordPlaybutton;
         private Panel recordPanel;
         private Panel playPanel;
-        private Timer timer1;
-        private Timer timer2;
+        private Timer playTimer;
+        private Timer recordTimer;
         private ProgressBar recordProgressBar;
         private TrackBar InTrackBar;
-        private int deviceTypeNum;
-        private Label label1;
-        private Label label2;
+        private int volumeScale;
+        private Label inVolumeLabel;
+        private Label outVolumeLabel;
         private TrackBar OutTrackBar;
         private float maxIn = 0;
         private double totalSeconds = 0;
@@ -116,31 +116,30 @@ namespace ZalnoRo
             }
             if (!string.IsNullOrWhiteSpace(Program.deviceName))
             {
-                IntPtr pp = IntPtr.Zero;
-                bool result = SmartPhoneBoxSDK.GetProductInfos_Multi(Program.deviceName, ref pp);
-                if (result)
+                IntPtr ptrToProductInfo = IntPtr.Zero;
+                bool hasProductInfo = SmartPhoneBoxSDK.GetProductInfos_Multi(Program.deviceName, ref ptrToProductInfo);
+                if (hasProductInfo)
                 {
-                    ProductInfo info = new ProductInfo();
-                    info = (ProductInfo)Marshal.PtrToStructure(pp, typeof(ProductInfo));
+                    ProductInfo info = (ProductInfo)Marshal.PtrToStructure(ptrToProductInfo, typeof(ProductInfo));
                     switch (info.model_name)
                     {
                         case "EV785":
-                            deviceTypeNum = 1000;
+                            volumeScale = 1000;
                             InTrackBar.Maximum = 60;
                             OutTrackBar.Maximum = 60;
                             break;
                         case "EV780":
-                            deviceTypeNum = 1000;
+                            volumeScale = 1000;
                             InTrackBar.Maximum = 60;
                             OutTrackBar.Maximum = 60;
                             break;
                         case "EV720":
-                            deviceTypeNum = 1;
+                            volumeScale = 1;
                             InTrackBar.Maximum = 10;
                             OutTrackBar.Maximum = 10;
                             break;
                         case "EV710":
-                            deviceTypeNum = 1;
+                            volumeScale = 1;
                             InTrackBar.Maximum = 100;
                             OutTrackBar.Maximum = 15;
                             break;
@@ -150,22 +149,20 @@ namespace ZalnoRo
                             break;
                     }
                 }
-                IntPtr pp2 = IntPtr.Zero;
-                bool result2 = false;
-                result2 = SmartPhoneBoxSDK.GetVolumeSettings_Multi(Program.deviceName, ref pp2);
-                VolumeSettings setting = new VolumeSettings();
-                if (result2)
+                IntPtr ptrToVolumeSettings = IntPtr.Zero;
+                bool hasVolumeSettings = SmartPhoneBoxSDK.GetVolumeSettings_Multi(Program.deviceName, ref ptrToVolumeSettings);
+                if (hasVolumeSettings)
                 {
-                    setting = (VolumeSettings)Marshal.PtrToStructure(pp2, typeof(VolumeSettings));
-                    // The box stores volume and gain scaled by deviceTypeNum, so the raw value is
+                    VolumeSettings setting = (VolumeSettings)Marshal.PtrToStructure(ptrToVolumeSettings, typeof(VolumeSettings));
+                    // The box stores volume and gain scaled by volumeScale, so the raw value is
                     // divided back to slider units; for an EV785 a stored volume of 30000 shows as
                     // 30 on a 0–60 slider. If the model is EV760, unknown, or product info could
-                    // not be read, deviceTypeNum stays 0: there is no scale, so the sliders are
+                    // not be read, volumeScale stays 0: there is no scale, so the sliders are
                     // left alone.
-                    if (deviceTypeNum > 0)
+                    if (volumeScale > 0)
                     {
-                        InTrackBar.Value = setting.volume / deviceTypeNum;
-                        OutTrackBar.Value = setting.gain / deviceTypeNum;
+                        InTrackBar.Value = setting.volume / volumeScale;
+                        OutTrackBar.Value = setting.gain / volumeScale;
                     }
                 }
                 else
@@ -184,7 +181,7 @@ namespace ZalnoRo
 
         private void closeButton_MouseMove(object sender, MouseEventArgs e)
         {
-            closeButton.BackColor = System.Drawing.Color.FromArgb((223), (225), (230));
+            closeButton.BackColor = System.Drawing.Color.FromArgb(223, 225, 230);
         }
 
         private void recordButton_Click(object sender, EventArgs e)
@@ -285,7 +282,7 @@ namespace ZalnoRo
                 {
                     audioFileReader = new AudioFileReader(fileName);
                     // Rounds the length down to whole seconds and adds one, so a 4.6 s file gives
-                    // a bar maximum of 5. timer1 ticks once a second and adds one step per tick.
+                    // a bar maximum of 5. playTimer ticks once a second and adds one step per tick.
                     totalSeconds = (int)audioFileReader.TotalTime.TotalSeconds + 1;
                     playProgressBar.Maximum = (int)totalSeconds;
                     // Playback has already been stopped and disposed above, so only one player
@@ -420,7 +417,7 @@ namespace ZalnoRo
             Program.recordDeviceName = cmbRecordDeviceComboBox.SelectedItem.ToString();
         }
 
-        private void OnTimerTick1(Object sender, EventArgs e)
+        private void OnPlayTimerTick(Object sender, EventArgs e)
         {
             if (output != null && audioFileReader != null)
             {
@@ -448,7 +445,7 @@ namespace ZalnoRo
             }
         }
 
-        private void OnTimerTick2(Object sender, EventArgs e)
+        private void OnRecordTimerTick(Object sender, EventArgs e)
         {
             if (wavIn != null)
             {
@@ -477,13 +474,12 @@ namespace ZalnoRo
 
         private void InTrackBar_MouseUp(object sender, MouseEventArgs e)
         {
-            VolumeSettings volume = new VolumeSettings();
-            // Slider positions are scaled back up by deviceTypeNum before being written, the
+            // Slider positions are scaled back up by volumeScale before being written, the
             // inverse of the read in Init; an EV720 at slider 7 sends 7. Both values are always
             // sent together, so moving one slider also rewrites the other from its current
-            // position. Without a scale (deviceTypeNum 0) nothing is written.
-            if (deviceTypeNum == 0) return;
-            volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
+            // position. Without a scale (volumeScale 0) nothing is written.
+            if (volumeScale == 0) return;
+            VolumeSettings volume = new VolumeSettings() { volume = InTrackBar.Value * volumeScale, gain = OutTrackBar.Value * volumeScale };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
             if (!resultSetvs)
             {
@@ -493,11 +489,10 @@ namespace ZalnoRo
 
         private void OutTrackBar_MouseUp(object sender, MouseEventArgs e)
         {
-            VolumeSettings volume = new VolumeSettings();
             // Same write as the In slider: the SDK call takes volume and gain as one settings
             // struct, so both are sent on every release.
-            if (deviceTypeNum == 0) return;
-            volume = new VolumeSettings() { volume = InTrackBar.Value * deviceTypeNum, gain = OutTrackBar.Value * deviceTypeNum };
+            if (volumeScale == 0) return;
+            VolumeSettings volume = new VolumeSettings() { volume = InTrackBar.Value * volumeScale, gain = OutTrackBar.Value * volumeScale };
             bool resultSetvs = SmartPhoneBoxSDK.SetVolumeSettings_Multi(Program.deviceName, volume);
             if (!resultSetvs)
             {
