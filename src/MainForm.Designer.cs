@@ -57,7 +57,7 @@ namespace ZalnoRo
             this.minButton = new System.Windows.Forms.Button();
             this.sim2ValuePictureBox = new System.Windows.Forms.PictureBox();
             this.centerUpPanel = new System.Windows.Forms.Panel();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.logoPictureBox = new System.Windows.Forms.PictureBox();
             this.welcomeLabel = new System.Windows.Forms.Label();
             this.LinkStatusLabel = new System.Windows.Forms.Label();
             this.linkButton = new System.Windows.Forms.Button();
@@ -77,7 +77,7 @@ namespace ZalnoRo
             ((System.ComponentModel.ISupportInitialize)(this.sim1ValuePictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.sim2ValuePictureBox)).BeginInit();
             this.centerUpPanel.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
             this.SuspendLayout();
             // 
             // bottomPan
@@ -579,7 +579,7 @@ namespace ZalnoRo
             this.centerUpPanel.BackColor = System.Drawing.Color.Transparent;
             this.centerUpPanel.BackgroundImage = global::ZalnoRo.Properties.Resources.bg;
             this.centerUpPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.centerUpPanel.Controls.Add(this.pictureBox1);
+            this.centerUpPanel.Controls.Add(this.logoPictureBox);
             this.centerUpPanel.Controls.Add(this.welcomeLabel);
             this.centerUpPanel.Controls.Add(this.LinkStatusLabel);
             this.centerUpPanel.Controls.Add(this.linkButton);
@@ -588,17 +588,17 @@ namespace ZalnoRo
             this.centerUpPanel.Size = new System.Drawing.Size(800, 200);
             this.centerUpPanel.TabIndex = 9;
             // 
-            // pictureBox1
+            // logoPictureBox
             // 
-            this.pictureBox1.BackColor = System.Drawing.Color.Transparent;
-            this.pictureBox1.BackgroundImage = global::ZalnoRo.Properties.Resources.LOGO;
-            this.pictureBox1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.pictureBox1.Location = new System.Drawing.Point(130, 62);
-            this.pictureBox1.Margin = new System.Windows.Forms.Padding(0);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(90, 89);
-            this.pictureBox1.TabIndex = 5;
-            this.pictureBox1.TabStop = false;
+            this.logoPictureBox.BackColor = System.Drawing.Color.Transparent;
+            this.logoPictureBox.BackgroundImage = global::ZalnoRo.Properties.Resources.LOGO;
+            this.logoPictureBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.logoPictureBox.Location = new System.Drawing.Point(130, 62);
+            this.logoPictureBox.Margin = new System.Windows.Forms.Padding(0);
+            this.logoPictureBox.Name = "logoPictureBox";
+            this.logoPictureBox.Size = new System.Drawing.Size(90, 89);
+            this.logoPictureBox.TabIndex = 5;
+            this.logoPictureBox.TabStop = false;
             // 
             // welcomeLabel
             // 
@@ -683,7 +683,7 @@ namespace ZalnoRo
             ((System.ComponentModel.ISupportInitialize)(this.sim2ValuePictureBox)).EndInit();
             this.centerUpPanel.ResumeLayout(false);
             this.centerUpPanel.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).EndInit();
             this.ResumeLayout(false);
 
         }
@@ -713,7 +713,7 @@ namespace ZalnoRo
         private System.Windows.Forms.Panel centerDownDataPanel;
         private System.Windows.Forms.Label sim2NameLabel;
         private System.Windows.Forms.Label sim1NameLabel;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.PictureBox logoPictureBox;
         private System.Windows.Forms.LinkLabel updateLinkLabel;
         private System.Windows.Forms.Panel dividePanel2;
         private System.Windows.Forms.Panel dividePanel1;

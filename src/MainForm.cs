@@ -423,7 +423,7 @@ namespace ZalnoRo
                         LinkStatusLabel.Text = status ? "已连接设备" : "已断开连接";
                         linkButton.Visible = true;
                         linkButton.Text = status ? "断开连接" : "重新连接";
-                        pictureBox1.BackgroundImage = status ? Resources.LOGO : Resources.logo_break;
+                        logoPictureBox.BackgroundImage = status ? Resources.LOGO : Resources.logo_break;
                     }
                     else
                     {
@@ -433,7 +433,7 @@ namespace ZalnoRo
                         LinkStatusLabel.Text = "已断开连接";
                         linkButton.Visible = true;
                         linkButton.Text = "重新连接";
-                        pictureBox1.BackgroundImage = Resources.logo_break;
+                        logoPictureBox.BackgroundImage = Resources.logo_break;
                     }
                     // The images of the last tick are released once the new ones are shown.
                     Image oldSim1Image = sim1ValuePictureBox.Image, oldSim2Image = sim2ValuePictureBox.Image;
@@ -637,7 +637,7 @@ namespace ZalnoRo
                 linkButton.Text = status ? "断开连接" : "重新连接";
                 LinkStatusLabel.Text = status ? "已连接设备" : "已断开连接";
 
-                pictureBox1.BackgroundImage = status ? Resources.LOGO : Resources.logo_break;
+                logoPictureBox.BackgroundImage = status ? Resources.LOGO : Resources.logo_break;
 
                 if (irCallGetSignalLevel)
                 {
@@ -882,7 +882,7 @@ namespace ZalnoRo
                 LinkStatusLabel.Text = "已断开连接";
                 linkButton.Visible = true;
                 linkButton.Text = "重新连接";
-                pictureBox1.BackgroundImage = Resources.logo_break;
+                logoPictureBox.BackgroundImage = Resources.logo_break;
                 sim1ValuePictureBox.Image = GetImageBySignal(Sim1SignalValue);
                 sim2ValuePictureBox.Image = GetImageBySignal(Sim2SignalValue);
                 ttSim1.SetToolTip(this.sim1ValuePictureBox, (Sim1SignalValue == 255) ? "注册网络失败" : Sim1SignalValue.ToString());
