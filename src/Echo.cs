@@ -27,7 +27,6 @@ namespace ZalnoRo
         private static volatile string curCorpid;
         private static volatile string curUserId;
         public static MainForm mainForm; // 应用程序主窗口
-        private static bool InsertFlag = false;
 
         /// <summary>
         /// 跟踪等级转为字符串
@@ -171,14 +170,14 @@ namespace ZalnoRo
                 {
                     // The headset audio channel is switched off on ringing and back on when the
                     // call connects.
-                    closeBtnDXLY();
+                    closeHeadsetAudioChannel();
                     callBackMessage.callbackType = CallBackMessageType.Dailin;
                     callBackMessage.message["phoneNumber"] = callInfo.number;
                     logger.Info($"收到来电回调消息：来电号码为 {callInfo.number}");
                 }
                 else if (msgType == REPORT_CMD_E.CMD_REPORT_CALL_CONNECTED)
                 {
-                    openBtnDXLY();
+                    openHeadsetAudioChannel();
                     callBackMessage.callbackType = CallBackMessageType.CallConnected;
                     // 为了区分是接通来电，还是接通去电，这里进行了判断当CMD_REPORT_CALL_RESULT回调函数出发之后，曲线文件就会被赋值为空
                     // 所以为空的情况下说明CMD_REPORT_CALL_CONNECTED回调函数执行要执行接通逻辑
@@ -193,8 +192,8 @@ namespace ZalnoRo
                     // A trace report only goes to the log. Returning here means it is never
                     // broadcast to clients.
                     TraceReport_t traceReport = (TraceReport_t)Marshal.PtrToStructure(msg, typeof(TraceReport_t));
-                    var strBuilder = $"Device Trace:\t{_get_trace_level_string((TRACE_LEVEL_E)traceReport.level)}\t{_get_trace_mod_string((TRACE_MOD_E)traceReport.mod_id)}\t{traceReport.content}\r\n";
-                    logger.Info($"收到设备日志消息：{strBuilder}");
+                    var traceText = $"Device Trace:\t{_get_trace_level_string((TRACE_LEVEL_E)traceReport.level)}\t{_get_trace_mod_string((TRACE_MOD_E)traceReport.mod_id)}\t{traceReport.content}\r\n";
+                    logger.Info($"收到设备日志消息：{traceText}");
                     return;
                 }
                 else if (msgType == REPORT_CMD_E.CMD_REPORT_CALL_NOT_BEEN_ANSWERED)
@@ -306,9 +305,9 @@ namespace ZalnoRo
                     IntPtr ptrToDeviceInfo = new IntPtr();
                     // 判断话机类型（因为EV785这个25s服务回调函数有问题，所以强行屏蔽回调，所以返回cb,ccid时候需要特别判断一下，否则客户端在没接收到回调的情况下拿不到cb的值）
 
-                    Boolean boo = GetProductInfos_Multi(Program.deviceName, ref ptrToDeviceInfo);
+                    Boolean hasProductInfo = GetProductInfos_Multi(Program.deviceName, ref ptrToDeviceInfo);
                     ProductInfo productInfo = new ProductInfo();
-                    if (boo)
+                    if (hasProductInfo)
                     {
                         productInfo = (ProductInfo)Marshal.PtrToStructure(ptrToDeviceInfo, typeof(ProductInfo));
                     }
@@ -328,11 +327,10 @@ namespace ZalnoRo
                                 if (!string.IsNullOrWhiteSpace(Program.deviceName))
                                 {
                                     IntPtr ptrToSimService = new IntPtr();
-                                    bool b = GetSIMService_Multi(Program.deviceName, ref ptrToSimService);
-                                    SIMService_t sIMService = new SIMService_t();
-                                    if (b)
+                                    bool hasSimService = GetSIMService_Multi(Program.deviceName, ref ptrToSimService);
+                                    if (hasSimService)
                                     {
-                                        sIMService = (SIMService_t)Marshal.PtrToStructure(ptrToSimService, typeof(SIMService_t));
+                                        SIMService_t sIMService = (SIMService_t)Marshal.PtrToStructure(ptrToSimService, typeof(SIMService_t));
                                         retMsg.result["ccid"] = sIMService.sim_ccid;
                                     }
                                     else
@@ -364,10 +362,9 @@ namespace ZalnoRo
                             case CallMessageType.GetCurrentState:
                                 IntPtr ptrToDeviceState = new IntPtr();
                                 bool blonDeviceState = GetDeviceState_Multi(Program.deviceName, ref ptrToDeviceState);
-                                DeviceState_t deviceState = new DeviceState_t();
                                 if (blonDeviceState)
                                 {
-                                    deviceState = (DeviceState_t)Marshal.PtrToStructure(ptrToDeviceState, typeof(DeviceState_t));
+                                    DeviceState_t deviceState = (DeviceState_t)Marshal.PtrToStructure(ptrToDeviceState, typeof(DeviceState_t));
                                     retMsg.result["state"] = ((DEVICE_STATE_E)deviceState.state).ToString();
                                 }
                                 break;
@@ -430,11 +427,10 @@ namespace ZalnoRo
                                         }
                                         else
                                         {
-                                            bool blonDtmf = false;
                                             // Only one character is sent, and it is cast straight
                                             // to a byte, so a character outside the range 0 to 255
                                             // is truncated.
-                                            blonDtmf = SmartPhoneBoxSDK.SendDTMF_Multi(Program.deviceName, (byte)pDTMF.ToCharArray()[0]);
+                                            bool blonDtmf = SmartPhoneBoxSDK.SendDTMF_Multi(Program.deviceName, (byte)pDTMF.ToCharArray()[0]);
                                             if (!blonDtmf)
                                             {
                                                 retMsg.msg = "发送DTMF失败!";
@@ -483,11 +479,10 @@ namespace ZalnoRo
                                         Program.cbId = Convert.ToString(sIMCBCur.simid);
                                     }
                                     IntPtr ptrToCBService = new IntPtr();
-                                    bool b = GetSIMService_Multi(Program.deviceName, ref ptrToCBService);
-                                    SIMService_t sIMServiceCB = new SIMService_t();
-                                    if (b)
+                                    bool hasSimService = GetSIMService_Multi(Program.deviceName, ref ptrToCBService);
+                                    if (hasSimService)
                                     {
-                                        sIMServiceCB = (SIMService_t)Marshal.PtrToStructure(ptrToCBService, typeof(SIMService_t));
+                                        SIMService_t sIMServiceCB = (SIMService_t)Marshal.PtrToStructure(ptrToCBService, typeof(SIMService_t));
                                         retMsg.result["ccid"] = sIMServiceCB.sim_ccid;
                                     }
                                     retMsg.result["success"] = canNextCb;
@@ -809,14 +804,14 @@ namespace ZalnoRo
         /// <summary>
         /// 关闭蓝牙对讲
         /// </summary>
-        private static void closeBtnDXLY()
+        private static void closeHeadsetAudioChannel()
         {
-            bool r_DXLY = SmartPhoneBoxSDK.SetAudioEnable_Channel_To_Headset_Multi(Program.deviceName, 0);
+            SmartPhoneBoxSDK.SetAudioEnable_Channel_To_Headset_Multi(Program.deviceName, 0);
         }
 
-        private static void openBtnDXLY()
+        private static void openHeadsetAudioChannel()
         {
-            bool r_DXLY = SmartPhoneBoxSDK.SetAudioEnable_Channel_To_Headset_Multi(Program.deviceName, 1);
+            SmartPhoneBoxSDK.SetAudioEnable_Channel_To_Headset_Multi(Program.deviceName, 1);
         }
 
         /// <summary>
@@ -873,8 +868,8 @@ namespace ZalnoRo
             {
                 phone_state = "错过";
             }
-            var strBuilder = $"LastCallRecord :\r\n类型\t\t{call_type}\r\n状态\t\t{phone_state}\r\n开始时间\t{startTime}\r\n接听时间\t{answerTime}\r\n结束时间\t{endTime}\r\n号码\t\t{number}\r\n";
-            logger.Info($"收到通话记录回调消息：信息为 {strBuilder}");
+            var recordText = $"LastCallRecord :\r\n类型\t\t{call_type}\r\n状态\t\t{phone_state}\r\n开始时间\t{startTime}\r\n接听时间\t{answerTime}\r\n结束时间\t{endTime}\r\n号码\t\t{number}\r\n";
+            logger.Info($"收到通话记录回调消息：信息为 {recordText}");
             callBackMessage.callbackType = CallBackMessageType.CallRecord;
             callBackMessage.message["callType"] = call_type;
             callBackMessage.message["number"] = number;
@@ -1014,8 +1009,8 @@ namespace ZalnoRo
             {
                 phone_state = "错过";
             }
-            var strBuilder = $"LastCallRecord :\r\n类型\t\t{call_type}\r\n状态\t\t{phone_state}\r\n开始时间\t{startTime}\r\n接听时间\t{answerTime}\r\n结束时间\t{endTime}\r\n号码\t\t{number}\r\n";
-            logger.Info($"收到通话记录回调消息：信息为 {strBuilder}");
+            var recordText = $"LastCallRecord :\r\n类型\t\t{call_type}\r\n状态\t\t{phone_state}\r\n开始时间\t{startTime}\r\n接听时间\t{answerTime}\r\n结束时间\t{endTime}\r\n号码\t\t{number}\r\n";
+            logger.Info($"收到通话记录回调消息：信息为 {recordText}");
             callBackMessage.callbackType = CallBackMessageType.MissCallRecord;
             callBackMessage.message["callType"] = call_type;
             callBackMessage.message["number"] = number;
