@@ -353,10 +353,10 @@ namespace ZalnoRo
             linkButton.Visible = false;
             ttSim1.SetToolTip(this.sim1ValuePictureBox, "未连接无信号");
             ttSim2.SetToolTip(this.sim2ValuePictureBox, "未连接无信号");
-            var showTitle = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            var numIndex = showTitle.LastIndexOf(".");
-            string showShowTitle=showTitle.Substring(0,numIndex);
-            bottomPanelVersionLabel.Text = showShowTitle;
+            var version = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            var lastDotIndex = version.LastIndexOf(".");
+            string shortVersion=version.Substring(0,lastDotIndex);
+            bottomPanelVersionLabel.Text = shortVersion;
         }
 
         /// <summary>
@@ -376,22 +376,21 @@ namespace ZalnoRo
                         {
                             // pPSignallevel was filled once in DeviceInit. Each tick re-reads the
                             // same native structure rather than asking the SDK again.
-                            var model = (Signallevel)Marshal.PtrToStructure(pPSignallevel, typeof(Signallevel));
+                            var signalLevel = (Signallevel)Marshal.PtrToStructure(pPSignallevel, typeof(Signallevel));
                             // Raw levels 1 to 31 are scaled to a percentage, e.g. 31 gives 100 and
                             // 15 gives 15*100/31 = 48 (integer division). Any other value passes
                             // through unchanged, so 0 stays 0 and 255 stays 255, which the code
                             // below treats as "network registration failed".
-                            Sim1SignalValue = (model.level[0] >= 1 && model.level[0] <= 31) ? model.level[0] * 100 / 31 : model.level[0];
-                            Sim2SignalValue = (model.level[1] >= 1 && model.level[1] <= 31) ? model.level[1] * 100 / 31 : model.level[1];
+                            Sim1SignalValue = (signalLevel.level[0] >= 1 && signalLevel.level[0] <= 31) ? signalLevel.level[0] * 100 / 31 : signalLevel.level[0];
+                            Sim2SignalValue = (signalLevel.level[1] >= 1 && signalLevel.level[1] <= 31) ? signalLevel.level[1] * 100 / 31 : signalLevel.level[1];
                             IntPtr ppSimService = new IntPtr();
                             bool irCallGetSim = SmartPhoneBoxSDK.GetSIMService_Multi(Program.deviceName, ref ppSimService);
-                            SIMService_t model2 = new SIMService_t();
                             if (irCallGetSim)
                             {
-                                model2 = (SIMService_t)Marshal.PtrToStructure(ppSimService, typeof(SIMService_t));
+                                SIMService_t simService = (SIMService_t)Marshal.PtrToStructure(ppSimService, typeof(SIMService_t));
                                 // Known provider strings are mapped to Chinese carrier names. Any
                                 // other provider string is shown as received.
-                                var operatorName = model2.service_provider == "CHINA MOBILE" ? "中国移动" : model2.service_provider == "CHN-CT" ? "中国电信" : model2.service_provider == "CHN-UNICOM" ? "中国联通" : model2.service_provider.ToString();
+                                var operatorName = simService.service_provider == "CHINA MOBILE" ? "中国移动" : simService.service_provider == "CHN-CT" ? "中国电信" : simService.service_provider == "CHN-UNICOM" ? "中国联通" : simService.service_provider.ToString();
                                 if (Program.deviceName.Contains("EV785"))
                                 {
                                     // +1 position slot
@@ -409,7 +408,7 @@ namespace ZalnoRo
                                 {
                                     sim1NameLabel.Text = operatorName;
                                 }
-                                ttSim1.SetToolTip(sim1NameLabel, model2.sim_ccid);
+                                ttSim1.SetToolTip(sim1NameLabel, simService.sim_ccid);
                             }
                         }
                         else
@@ -613,10 +612,10 @@ namespace ZalnoRo
                 bool irCallGetSimccid = SmartPhoneBoxSDK.SIMCB_GetCurSIM_Multi(Program.deviceName,ref ppSimccid);
                 if (irCallGetSimccid)
                 {
-                    var model = (SIMCBCur)Marshal.PtrToStructure(ppSimccid, typeof(SIMCBCur));
+                    var curSim = (SIMCBCur)Marshal.PtrToStructure(ppSimccid, typeof(SIMCBCur));
                     // The current SIM slot id is stored as text and added to Program.ccIdList
                     // every time it is read.
-                    Program.cbId = Convert.ToString(model.simid);
+                    Program.cbId = Convert.ToString(curSim.simid);
                     if (!String.IsNullOrWhiteSpace(Program.cbId))
                     {
                         Program.ccIdList.Add(Program.cbId);
@@ -641,16 +640,15 @@ namespace ZalnoRo
 
                 if (irCallGetSignalLevel)
                 {
-                    var model = (Signallevel)Marshal.PtrToStructure(pPSignallevel, typeof(Signallevel));
-                    Sim1SignalValue = (model.level[0] >= 1 && model.level[0] <= 31) ? model.level[0] * 100 / 31 : model.level[0];
-                    Sim2SignalValue = (model.level[1] >= 1 && model.level[1] <= 31) ? model.level[1] * 100 / 31 : model.level[1];
+                    var signalLevel = (Signallevel)Marshal.PtrToStructure(pPSignallevel, typeof(Signallevel));
+                    Sim1SignalValue = (signalLevel.level[0] >= 1 && signalLevel.level[0] <= 31) ? signalLevel.level[0] * 100 / 31 : signalLevel.level[0];
+                    Sim2SignalValue = (signalLevel.level[1] >= 1 && signalLevel.level[1] <= 31) ? signalLevel.level[1] * 100 / 31 : signalLevel.level[1];
                     IntPtr ppSimService = new IntPtr();
                     bool irCallGetSim = SmartPhoneBoxSDK.GetSIMService_Multi(Program.deviceName, ref ppSimService);
-                    SIMService_t model2 = new SIMService_t();
                     if (irCallGetSim)
                     {
-                        model2 = (SIMService_t)Marshal.PtrToStructure(ppSimService, typeof(SIMService_t));
-                        var operatorName = model2.service_provider == "CHINA MOBILE" ? "中国移动" : model2.service_provider == "CHN-CT" ? "中国电信" : model2.service_provider == "CHN-UNICOM" ? "中国联通" : model2.service_provider.ToString();
+                        SIMService_t simService = (SIMService_t)Marshal.PtrToStructure(ppSimService, typeof(SIMService_t));
+                        var operatorName = simService.service_provider == "CHINA MOBILE" ? "中国移动" : simService.service_provider == "CHN-CT" ? "中国电信" : simService.service_provider == "CHN-UNICOM" ? "中国联通" : simService.service_provider.ToString();
                         if (Program.deviceName.Contains("EV785"))
                         {
                             // +1 position slot
@@ -661,7 +659,7 @@ namespace ZalnoRo
                         {
                             sim1NameLabel.Text = operatorName;
                         }
-                        ttSim1.SetToolTip(sim1NameLabel, model2.sim_ccid);
+                        ttSim1.SetToolTip(sim1NameLabel, simService.sim_ccid);
                     }
 
                 }
