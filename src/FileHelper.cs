@@ -29,10 +29,10 @@ namespace ZalnoRo
                 }
             }
             // 按照文件创建时间进行排序
-            var arist = fileTimeInfos.OrderBy(x => x.FileCreateTime);
+            var sortedFileTimeInfos = fileTimeInfos.OrderBy(x => x.FileCreateTime);
             // Returns null when no file matches. OrderBy is stable, so among files with equal
             // creation times the one enumerated last is returned.
-            return arist.LastOrDefault();
+            return sortedFileTimeInfos.LastOrDefault();
         }
 
 

@@ -93,9 +93,7 @@ namespace ZalnoRo
                 bool isSuccess =  SmartPhoneBoxSDK.GetProductInfos_Multi(Program.deviceName, ref info);
                 if (isSuccess)
                 {
-                    ProductInfo productInfo;
-                    productInfo = new ProductInfo();
-                    productInfo = (ProductInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(info, typeof(ProductInfo));
+                    ProductInfo productInfo = (ProductInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(info, typeof(ProductInfo));
                     oldDevVersion = productInfo.sw_version;
                     Program.oldFirmWareVersion = oldDevVersion;
                     Program.model = productInfo.model_name;
@@ -186,13 +184,13 @@ namespace ZalnoRo
                         using Stream myResponseStream = response.GetResponseStream();
                         using Stream myStreamSave = new FileStream(fileName, FileMode.Create);
                         //利用IO流 复制代码
-                        byte[] arry = new byte[1024];
+                        byte[] buffer = new byte[1024];
                         //循环读取并写入到文件
-                        int len = myResponseStream.Read(arry, 0, arry.Length);
+                        int len = myResponseStream.Read(buffer, 0, buffer.Length);
                         while (len > 0)
                         {
-                            myStreamSave.Write(arry, 0, len);
-                            len = myResponseStream.Read(arry, 0, arry.Length);
+                            myStreamSave.Write(buffer, 0, len);
+                            len = myResponseStream.Read(buffer, 0, buffer.Length);
                         }
 
                         myStreamSave.Close();
@@ -245,13 +243,13 @@ namespace ZalnoRo
                         using Stream myResponseStream = response.GetResponseStream();
                         using Stream myStreamSave = new FileStream(fileName, FileMode.Create);
                         //利用IO流 复制代码
-                        byte[] arry = new byte[1024];
+                        byte[] buffer = new byte[1024];
                         //循环读取并写入到文件
-                        int len = myResponseStream.Read(arry, 0, arry.Length);
+                        int len = myResponseStream.Read(buffer, 0, buffer.Length);
                         while (len > 0)
                         {
-                            myStreamSave.Write(arry, 0, len);
-                            len = myResponseStream.Read(arry, 0, arry.Length);
+                            myStreamSave.Write(buffer, 0, len);
+                            len = myResponseStream.Read(buffer, 0, buffer.Length);
                         }
                         myStreamSave.Close();
                         myStreamSave.Dispose();

@@ -15,7 +15,7 @@ namespace ZalnoRo
         private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         private static int InsertFlag = 0;
 
-        private static ManagementEventWatcher w = null;
+        private static ManagementEventWatcher removeWatcher = null;
         private static ManagementEventWatcher insertWatcher = null;
 
         public static MainForm mainForm;
@@ -48,23 +48,22 @@ namespace ZalnoRo
             scope.Options.EnablePrivileges = true;
             try
             {
-                WqlEventQuery q;
                 //3秒钟监视一次 
-                q = new WqlEventQuery();
+                WqlEventQuery q = new WqlEventQuery();
                 q.EventClassName = "__InstanceDeletionEvent";
        
                 q.WithinInterval = new TimeSpan(0, 0, 3);
                 q.Condition = @"TargetInstance ISA 'Win32_USBControllerdevice'";
-                w = new ManagementEventWatcher(scope, q);
-                w.EventArrived += new EventArrivedEventHandler(USBRemoved);
-                w.Start();
+                removeWatcher = new ManagementEventWatcher(scope, q);
+                removeWatcher.EventArrived += new EventArrivedEventHandler(USBRemoved);
+                removeWatcher.Start();
             }
             catch (Exception e)
             {
                 logger.Error(e, "USB移除事件监视注册失败");
-                if (w != null)
+                if (removeWatcher != null)
                 {
-                    w.Stop();
+                    removeWatcher.Stop();
                 }
             }
         }
@@ -77,9 +76,8 @@ namespace ZalnoRo
             scope.Options.EnablePrivileges = true;
             try
             {
-                WqlEventQuery q;
                 //3秒钟监视一次 
-                q = new WqlEventQuery();
+                WqlEventQuery q = new WqlEventQuery();
                 q.EventClassName = "__InstanceCreationEvent";
                 q.WithinInterval = new TimeSpan(0, 0, 3);
 
